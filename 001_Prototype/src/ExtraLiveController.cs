@@ -5,7 +5,7 @@ using MoreMountains.Tools;
 using System.Collections.Generic;
 using SimpleJSON;
 using UnityEngine.Advertisements;
-using Context;
+using static Context;
 
 /// <summary>
 /// Revive offer shown after the player dies: a 5 second countdown, then the lose screen unless

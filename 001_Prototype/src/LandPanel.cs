@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
-using Context;
+using static Context;
 
 /// <summary>
 /// One world page; its visibility depends on stones collected in the previous world.

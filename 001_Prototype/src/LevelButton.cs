@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
-using Context;
+using static Context;
 
 /// <summary>
 /// Level node on a world map, showing stones earned and whether the level can be opened.

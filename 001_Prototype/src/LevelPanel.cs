@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
-using Context;
+using static Context;
 
 /// <summary>
 /// Level info popup showing stones earned and starting the chosen level.

@@ -4,7 +4,7 @@ using System.Collections;
 using UnityEngine.UI;
 using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
-using Context;
+using static Context;
 
 
 /// <summary>
