@@ -1,0 +1,4 @@
+public static class ItemController
+{
+    public enum TypeItem { Bullet, Shoe, Feather, Magnet }
+}

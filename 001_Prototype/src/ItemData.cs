@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[System.Serializable]
+public class ItemData
+{
+    public Sprite sprite;
+    public int Price;
+    public ItemController.TypeItem itemType;
+}

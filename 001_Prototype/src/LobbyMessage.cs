@@ -1,0 +1,12 @@
+public static class LobbyMessage
+{
+    public class UpdateGoldMessage
+    {
+        public int Gold;
+    }
+
+    public class NotifyMessage
+    {
+        public string Notify;
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity Ads (ads, plain): no ad is ever ready; showing one reports Failed.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        public static bool IsReady(string placementId = null) => false;
+        public static void Show(string placementId = null, ShowOptions showOptions = null) => showOptions?.resultCallback?.Invoke(ShowResult.Failed);
+    }
+}
