@@ -133,7 +133,7 @@ public static class Scenes
 
         for (int land = 0; land < lands; land++)
         {
-            for (int level = 0; level < 2; level++)
+            for (int level = 0; level < 3; level++)
             {
                 var button = MakeButton("Level" + level, world.listLand[land].transform);
                 button.gameObject.AddComponent<Animator>().enabled = false;

@@ -9,6 +9,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         public static readonly List<string> LoadedScenes = new List<string>();
         public static bool QuitRequested;
+        // What the game's messages and coroutines threw (the engine logs it and goes on).
+        public static readonly List<Exception> Exceptions = new List<Exception>();
         public static readonly List<(string shape, Vector3 center, Vector3 size, float radius, Color color)> GizmoCalls = new List<(string, Vector3, Vector3, float, Color)>();
 
         // Everything goes, without messages: objects (kept ones too), prefabs, coroutines, time, input, prefs, resources, scenes.
@@ -35,6 +37,7 @@ namespace UnityEngine
             GizmoCalls.Clear();
             Gizmos.color = Color.white;
             QuitRequested = false;
+            Exceptions.Clear();
         }
 
         public static void Frame(float deltaTime = 0.02f) => Engine.Frame(deltaTime);

@@ -59,7 +59,7 @@ namespace UnityEngine
         public static void Log(object message) => Console.WriteLine(message ?? "Null");
         public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Console.Error.WriteLine(message ?? "Null");
-        public static void LogException(Exception exception) => LogError(exception);
+        public static void LogException(Exception exception) { EngineHost.Exceptions.Add(exception); LogError(exception); }
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
     }
 

@@ -34,13 +34,11 @@ namespace UnityEngine.Networking
         public delegate void CmdDelegate(NetworkBehaviour obj, NetworkReader reader);
         static readonly Dictionary<int, (Type type, CmdDelegate call)> rpcs = new Dictionary<int, (Type, CmdDelegate)>();
         public bool isServer => NetworkServer.active;
-        public NetworkInstanceId netId => GetComponent<NetworkIdentity>().netId;
         public uint syncVarDirtyBits { get; private set; }
-        public void SetDirtyBit(uint dirtyBit) => syncVarDirtyBits |= dirtyBit;
         protected void SetSyncVar<T>(T value, ref T fieldValue, uint dirtyBit)
         {
             if (EqualityComparer<T>.Default.Equals(value, fieldValue)) return;
-            SetDirtyBit(dirtyBit);
+            syncVarDirtyBits |= dirtyBit;
             fieldValue = value;
         }
         public virtual bool OnSerialize(NetworkWriter writer, bool initialState) => false;
