@@ -17,7 +17,6 @@ public class BaseMonster : MonoBehaviour
     public virtual void Die()
     {
         IsDie = true;
-        PlayDieSound();
     }
 
     public virtual void Reset()
