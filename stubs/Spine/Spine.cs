@@ -24,7 +24,7 @@ namespace Spine.Unity
 
     public class SkeletonGraphic : MonoBehaviour
     {
-        public string initialSkinName, startingAnimation;
+        public string initialSkinName, startingAnimation = "";
         public Skeleton Skeleton { get; private set; }
         public void Initialize(bool overwrite) => Skeleton = new Skeleton { Skin = initialSkinName };
     }
