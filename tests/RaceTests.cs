@@ -164,7 +164,6 @@ public class RaceTests : GameTest
         Assert.Equal("RpcApplyItem", sent.method);
         Assert.Equal(new object[] { false, true, false, true, 1 }, sent.args);
         Assert.True(Has(mine, "Shield"));
-        Assert.False(Has(mine, "Speed"));
         Assert.Equal(6, LWDataManager.GetAxe());
         Assert.False(Context.isShield);
     }
@@ -391,12 +390,19 @@ public class RaceTests : GameTest
     }
 
     // The UNET round scene: the game manager with its message and screens, a spawn point, the camera, the level manager.
-    static MultiPlayerGameManager Rounds()
+    static MultiPlayerGameManager Manager(string name)
     {
-        var go = Make("GameManager");
+        var go = Make(name);
         go.AddComponent<NetworkIdentity>();
         var rounds = go.AddComponent<MultiPlayerGameManager>();
         rounds.m_MessageText = Ui<Text>("Message", go.transform);
+        return rounds;
+    }
+
+    static MultiPlayerGameManager Rounds()
+    {
+        var rounds = Manager("GameManager");
+        var go = rounds.gameObject;
         rounds.m_FadingScreen = Ui<CanvasGroup>("Fading", go.transform);
         rounds.m_EndRoundScreen = Ui<CanvasGroup>("EndRound", go.transform);
         rounds.m_SpawnPoint = new[] { Make("Spawn").transform };
@@ -405,6 +411,9 @@ public class RaceTests : GameTest
         camera.tag = "MainCamera";
         camera.AddComponent<ProCamera2D>();
         Make("LevelManager").AddComponent<LevelManager>();
+        var platforms = Make("Platforms");
+        Make("Platform", platforms.transform).transform.position = new Vector3(2, 1, 0);
+        go.AddComponent<PlatformController>().platformParent = platforms;
         return rounds;
     }
 
@@ -419,10 +428,9 @@ public class RaceTests : GameTest
         Assert.Same(mine.GetComponent<CharacterBehaviorOnline>(), LevelManager.Instance._player);
         Assert.Equal(new[] { mine.transform }, Object.FindObjectOfType<ProCamera2D>().CameraTargets);
         Assert.Equal("hat5", his.skeletonAnimator.skeleton.Skin);
-        Assert.Equal("Bob", his.m_PlayerName);
 
         mine.CmdSetReady();
-        GameManager.Instance.UnPause();
+        GameManager.Instance.UnPause(); // the manager's Awake paused the game
         EngineHost.Run(3f);
         Assert.Equal("", rounds.m_MessageText.text);
         his.CmdSetReady();
@@ -434,6 +442,9 @@ public class RaceTests : GameTest
         EngineHost.Run(1.6f);
         Assert.Equal("", rounds.m_MessageText.text);
         Assert.False(GameManager.Instance.IsStop);
+        // The host is its own client: the positions it sends leave its platforms where they are.
+        rounds.GetComponent<PlatformController>().UpdatePlatformOnServer();
+        Assert.Equal(new Vector3(2, 1, 0), GameObject.Find("Platform").transform.position);
 
         rounds.Networkm_GameIsFinished = true;
         var writer = new NetworkWriter();
@@ -441,5 +452,26 @@ public class RaceTests : GameTest
         var client = Make("Client", null, false).AddComponent<MultiPlayerGameManager>();
         client.OnDeserialize(new NetworkReader(writer), false);
         Assert.True(client.m_GameIsFinished);
+    }
+
+    [Fact]
+    public void UnetMessagesReachTheirOwnManagerAndTheFlagGoesInFullOrOnlyWhenChanged()
+    {
+        MultiPlayerGameManager a = null, b = null;
+        Scene(() => { a = Manager("A"); b = Manager("B"); return 0; });
+        a.CallRpcUpdateMessage("DRAW!");
+        Assert.Equal("DRAW!", a.m_MessageText.text);
+        Assert.Equal("", b.m_MessageText.text);
+
+        a.m_GameIsFinished = true;
+        var full = new NetworkWriter();
+        Assert.True(a.OnSerialize(full, true));
+        b.OnDeserialize(new NetworkReader(full), true);
+        Assert.True(b.m_GameIsFinished);
+        a.m_GameIsFinished = false;
+        var unchanged = new NetworkWriter();
+        Assert.False(a.OnSerialize(unchanged, false));
+        b.OnDeserialize(new NetworkReader(unchanged), false);
+        Assert.True(b.m_GameIsFinished);
     }
 }

@@ -17,10 +17,6 @@ public class AxeOnline : Photon.MonoBehaviour {
         // network spawn time, [4] axe sprite index.
         double startAxe = (double)instantiationData[3];
         int axeIndex = (int)instantiationData[4];
-        SimpleProjectile projectile = GetComponent<SimpleProjectile>();
-        // Advances the axe by the network delay so remote copies line up; at speed 10 and 0.1 s
-        // lag it moves 1 unit forward.
-        this.transform.Translate(projectile.Direction * ((Mathf.Abs(projectile.InitialVelocity.x) + projectile.Speed) * 1f * (float)(timeNow - startAxe)), Space.Self);
         if (axeIndex >= 0 && axeIndex < axeSprites.Length) {
             GetComponentInChildren<SpriteRenderer>().sprite = axeSprites[axeIndex];
         }
@@ -37,7 +33,11 @@ public class AxeOnline : Photon.MonoBehaviour {
         }
         Vector2 initialVelocity = (Vector2)instantiationData[1];
         Vector2 direction = (Vector2)instantiationData[2];
-        this.GetComponent<SimpleProjectile>().Initialize(objectParent, initialVelocity, direction);
+        SimpleProjectile projectile = GetComponent<SimpleProjectile>();
+        projectile.Initialize(objectParent, initialVelocity, direction);
+        // Advances the axe by the network delay so remote copies line up; at speed 10 and 0.1 s
+        // lag it moves 1 unit forward.
+        this.transform.Translate(projectile.Direction * ((Mathf.Abs(projectile.InitialVelocity.x) + projectile.Speed) * 1f * (float)(timeNow - startAxe)), Space.Self);
         // Only these axe indices get an extra effect animation, each with its own controller slot.
         if (axeIndex == 10) {
             effect.SetActive(true);

@@ -97,6 +97,7 @@ public class OrcSetup : Photon.PunBehaviour
         if (isAxe)
         {
             Debug.Log("Equipped Axe");
+            if (photonView.isMine)
             {
                 LWDataManager.SetAxe(6);
                 Singleton<GUIManager>.Instance.RefreshAxes();
