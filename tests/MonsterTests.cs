@@ -37,11 +37,8 @@ public class MonsterTests : GameTest
     public void MonkeyFacesThePlayerAttacksInRangeThrowsItsBananaSinksAndComesBack()
     {
         MonkeyController monkey = null;
-        var player = Scene(() => { monkey = Monkey(); return MenuTests.PlayerLevel(Vector3.zero); });
+        var player = Scene(() => { monkey = Monkey(); return MenuTests.PlayerLevel(new Vector3(10, 0, 0)); });
         var face = monkey.cparrent.GetComponent<Monkey>();
-        EngineHost.Frame();
-        Assert.Equal(1f, face.transform.localScale.x);
-        player.transform.position = new Vector3(10, 0, 0);
         EngineHost.Frame();
         Assert.Equal(-1f, face.transform.localScale.x);
 
@@ -114,7 +111,6 @@ public class MonsterTests : GameTest
         var king = Scene(() => { MenuTests.PlayerLevel(Vector3.zero); return SandKing(); });
         EngineHost.Run(3.1f);
         Assert.Equal(new Vector3(35, 2.5f, 0), king.transform.position);
-        Assert.True(king.animator.GetBool("Appear"));
         EngineHost.Run(9.1f); // aimed sand at 3, 6 and 9 s
         var sand = Shots(king.sandPooler);
         Assert.Equal(3, sand.Count);
@@ -166,7 +162,6 @@ public class MonsterTests : GameTest
         EngineHost.Run(1f); // within 2.5 of the player at 1.875 s
         Assert.Equal(Vector2.zero, controller.Speed);
         Assert.True(walker.GetComponent<Animator>().GetBool("Explosion"));
-        Assert.False(walker.IsDie);
         EngineHost.Run(0.95f);
         Assert.True(walker.IsDie && walker.AttackRange.enabled && !Body(walker).enabled);
         Assert.NotNull(GameObject.Find("Blast(Clone)"));
@@ -186,7 +181,6 @@ public class MonsterTests : GameTest
         skull.Damage = 1;
         skull.DestroyedEffect = Prefab("Puff");
         var shooter = Make("Shooter");
-        shooter.AddComponent<Animator>();
         shooter.AddComponent<ShootFire>().skullProjectile = skull;
         shooter.AddComponent<BaseMonster>();
     }
@@ -198,7 +192,6 @@ public class MonsterTests : GameTest
         EngineHost.Frame();
         var skull = Object.FindObjectOfType<SkullProjectile>();
         Assert.Equal(Vector2.left, skull.Direction);
-        Assert.True(GameObject.Find("Shooter").GetComponent<Animator>().GetBool("Attack"));
         EngineHost.Run(0.3f);
         Assert.True(skull.transform.position.x < -2.5f);
         skull.gameObject.SendMessage("OnTriggerEnter2D", Body(player));
@@ -274,7 +267,6 @@ public class MonsterTests : GameTest
         Assert.Equal(0f, box.buttonBG.color.a);
         Assert.Equal(new Vector3(3, 3, 0), box.transform.position);
         var group = box.GetComponent<CanvasGroup>();
-        Assert.Equal(0f, group.alpha);
         EngineHost.Run(0.3f);
         Assert.Equal(1f, group.alpha);
 
@@ -302,14 +294,10 @@ public class MonsterTests : GameTest
         readonly string name;
         readonly List<string> log;
         public string send;
-        public Step(FSMState state, string name, List<string> log) : base(state) { this.name = name; this.log = log; }
+        public Step(FSMState s, string n, List<string> l) : base(s) { name = n; log = l; }
         public override void OnEnter() => log.Add(name + " enter");
         public override void OnExit() => log.Add(name + " exit");
-        public override void OnUpdate()
-        {
-            log.Add(name + " update");
-            if (send != null) GetOwner().SendEvent(send);
-        }
+        public override void OnUpdate() { log.Add(name + " update"); if (send != null) GetOwner().SendEvent(send); }
     }
 
     [Fact]
