@@ -7,13 +7,11 @@ namespace Common.FSM
     /// </summary>
     public class FSM
     {
-        public readonly string Name;
         private readonly Dictionary<string, FSMState> states = new Dictionary<string, FSMState>();
         private FSMState current;
 
         public FSM(string name)
         {
-            Name = name;
         }
 
         public FSMState AddState(string name)
