@@ -18,7 +18,6 @@ namespace MoreMountains.CorgiEngine
         public void SetForce(Vector2 force) => Speed = force;
         public void SetHorizontalForce(float x) => Speed.x = x;
         public void SetVerticalForce(float y) => Speed.y = y;
-        public void AddForce(Vector2 force) => Speed += force;
         public void SetSpeed(Vector2 speed) => Speed = speed;
         public void SetHorizontalVelocity(float x) => Speed.x = x;
         public void CollisionsOn() => CollisionsEnabled = true;

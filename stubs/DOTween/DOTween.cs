@@ -6,7 +6,7 @@ using Object = UnityEngine.Object;
 
 namespace DG.Tweening
 {
-    public enum LoopType { Restart, Yoyo, Incremental }
+    public enum LoopType { Restart }
 
     public class Tween
     {
@@ -15,7 +15,6 @@ namespace DG.Tweening
         internal Func<Action<float>> begin; // reads the start value, gives the setter for a progress 0..1
         internal Action onComplete;
         internal int loops = 1;
-        internal LoopType loopType;
         internal bool paused;
         Action<float> set;
         int cycle;
@@ -30,7 +29,7 @@ namespace DG.Tweening
             elapsed += dt;
             bool end = elapsed >= duration;
             float p = end ? 1 : elapsed / duration;
-            set?.Invoke(loopType == LoopType.Yoyo && cycle % 2 == 1 ? 1 - p : p);
+            set?.Invoke(p);
             if (!end) return false;
             if (loops < 0 || ++cycle < loops) { elapsed = 0; return false; }
             onComplete?.Invoke();
@@ -69,7 +68,7 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T OnComplete<T>(this T t, Action action) where T : Tween { t.onComplete = action; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
+        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops; return t; }
     }
 
     public static class ShortcutExtensions

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
-    public delegate void HideUnityDelegate(bool isGameShown);
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
     public enum HttpMethod { GET, POST, DELETE }
 
@@ -13,7 +12,6 @@ namespace Facebook.Unity
         string Error { get; }
         bool Cancelled { get; }
         string RawResult { get; }
-        IDictionary<string, object> ResultDictionary { get; }
     }
     public interface ILoginResult : IResult { }
     public interface IGraphResult : IResult { }
@@ -24,7 +22,6 @@ namespace Facebook.Unity
         public string Error => "Facebook is not available.";
         public bool Cancelled => false;
         public string RawResult => "";
-        public IDictionary<string, object> ResultDictionary { get; } = new Dictionary<string, object>();
     }
 
     public static class FB
@@ -32,8 +29,7 @@ namespace Facebook.Unity
         public static bool IsLoggedIn => false;
         public static bool IsInitialized { get; private set; }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null) { IsInitialized = true; onInitComplete?.Invoke(); }
-        public static void ActivateApp() { }
+        public static void Init(InitDelegate onInitComplete = null) { IsInitialized = true; onInitComplete?.Invoke(); }
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null) => callback?.Invoke(new FailedResult());
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null) => callback?.Invoke(new FailedResult());
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null,

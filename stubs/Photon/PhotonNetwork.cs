@@ -25,10 +25,8 @@ public class PhotonPlayer
 public class Room
 {
     public string name;
-    public int maxPlayers = 4;
     public Hashtable customProperties = new Hashtable();
     internal List<PhotonPlayer> players = new List<PhotonPlayer>();
-    public int playerCount => players.Count;
     public void SetCustomProperties(Hashtable props) { foreach (var kv in props) customProperties[kv.Key] = kv.Value; }
 }
 
@@ -37,7 +35,6 @@ public class PhotonStream
 {
     readonly Queue<object> data = new Queue<object>();
     public bool isWriting { get; }
-    public bool isReading => !isWriting;
     public PhotonStream(bool isWriting, PhotonStream from = null) { this.isWriting = isWriting; if (from != null) data = from.data; }
     public void SendNext(object value) => data.Enqueue(value);
     public object ReceiveNext() => data.Dequeue();

@@ -1,7 +1,6 @@
-// Stand-in for SimpleJSON (small working JSON tree): JSON.Parse gives nodes read by key or index, Value, AsInt, AsBool, Count and enumeration of children.
+// Stand-in for SimpleJSON (small working JSON tree): JSON.Parse gives nodes read by key, Value and enumeration of children.
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -13,17 +12,9 @@ namespace SimpleJSON
         string value;
 
         public JSONNode this[string key] => keys != null && keys.TryGetValue(key, out var n) ? n : new JSONNode();
-        public JSONNode this[int index] => index >= 0 && index < children.Count ? children[index] : new JSONNode();
         public string Value => value ?? "";
-        public int AsInt => double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? (int)d : 0;
-        public bool AsBool => bool.TryParse(value, out var b) ? b : !string.IsNullOrEmpty(value);
-        public int Count => children.Count;
-        public JSONArray AsArray => this as JSONArray;
-        public IEnumerable<JSONNode> Children => children;
         public IEnumerator<JSONNode> GetEnumerator() => children.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-        public static implicit operator string(JSONNode node) => node?.Value;
-        public override string ToString() => Value;
 
         public static JSONNode Parse(string json)
         {
@@ -35,7 +26,7 @@ namespace SimpleJSON
             switch (e.ValueKind)
             {
                 case JsonValueKind.Array:
-                    var a = new JSONArray();
+                    var a = new JSONNode();
                     foreach (var item in e.EnumerateArray()) a.children.Add(From(item));
                     return a;
                 case JsonValueKind.Object:
@@ -48,8 +39,6 @@ namespace SimpleJSON
             }
         }
     }
-
-    public class JSONArray : JSONNode { }
 
     public static class JSON
     {

@@ -28,7 +28,7 @@ namespace UnityEngine
             Time.dt = 0.02f;
             Time.timeScale = 1f;
             Time.frameCount = 0;
-            Input.keys.Clear(); Input.buttons.Clear(); Input.axes.Clear();
+            Input.buttons.Clear(); Input.axes.Clear();
             Input.EndFrame();
             PlayerPrefs.prefs.Clear();
             Resources.assets.Clear();
@@ -46,8 +46,7 @@ namespace UnityEngine
             for (int n = (int)Math.Ceiling(seconds / deltaTime - 1e-3); n > 0; n--) Frame(deltaTime);
         }
 
-        public static void PressKey(KeyCode key) { Input.keys.Add(key); Input.keysDown.Add(key); }
-        public static void ReleaseKey(KeyCode key) => Input.keys.Remove(key);
+        public static void PressKey(KeyCode key) => Input.keysDown.Add(key);
         public static void Tap() => Input.tap = true;
         public static void SetAxis(string axis, float value) => Input.axes[axis] = value;
         public static void PressButton(string name) { Input.buttons.Add(name); Input.buttonsDown.Add(name); }

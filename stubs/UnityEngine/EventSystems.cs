@@ -9,8 +9,7 @@ namespace UnityEngine.EventSystems
         public bool forceModuleActive;
     }
 
-    public interface IEventSystemHandler { }
-    public interface IDragHandler : IEventSystemHandler
+    public interface IDragHandler
     {
         void OnDrag(PointerEventData eventData);
     }

@@ -130,7 +130,6 @@ namespace UnityEngine
             get => on;
             set { if (on == value) return; on = value; Engine.Sync(this); }
         }
-        public bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class Transform : Component

@@ -24,17 +24,15 @@ namespace UnityEngine
     // Filled by EngineHost; the "Down"/"Up" sets and the tap last one frame.
     public static class Input
     {
-        internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
+        internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         internal static readonly HashSet<string> buttons = new HashSet<string>(), buttonsDown = new HashSet<string>(), buttonsUp = new HashSet<string>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static bool tap;
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         public static bool GetButton(string name) => buttons.Contains(name);
         public static bool GetButtonDown(string name) => buttonsDown.Contains(name);
         public static bool GetButtonUp(string name) => buttonsUp.Contains(name);
         public static float GetAxis(string name) => axes.TryGetValue(name, out var v) ? v : 0f;
-        public static float GetAxisRaw(string name) => GetAxis(name);
         public static bool GetMouseButtonDown(int button) => button == 0 && tap;
         internal static void EndFrame()
         {
@@ -76,7 +74,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
-        public static void Save() { }
     }
 
     // Every draw is recorded in EngineHost.GizmoCalls.

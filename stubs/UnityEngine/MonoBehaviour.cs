@@ -16,14 +16,12 @@ namespace UnityEngine
                 Debug.LogWarning("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = this, root = routine };
+            var c = new Coroutine { owner = this };
             c.stack.Push(routine);
             Engine.coroutines.Add(c);
             c.Step();
             return c;
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (ReferenceEquals(c.owner, this) && c.root == routine) c.done = true; }
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true; }
     }
 
@@ -34,15 +32,11 @@ namespace UnityEngine
         internal float s;
         public WaitForSeconds(float seconds) { s = seconds; }
     }
-    public class AsyncOperation : YieldInstruction
-    {
-        public bool isDone { get; internal set; }
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal readonly List<Coroutine> waiters = new List<Coroutine>();
         internal bool done;
@@ -95,7 +89,6 @@ namespace UnityEngine
         internal static int defer;
         internal static bool inFrame, endPhase;
         internal static string scene = "", pendingScene;
-        internal static AsyncOperation pendingOp;
 
         internal static List<T> Found<T>(Type t)
         {
@@ -247,20 +240,18 @@ namespace UnityEngine
         internal static AsyncOperation Load(string name)
         {
             pendingScene = name;
-            return pendingOp = new AsyncOperation();
+            return new AsyncOperation();
         }
 
         static void LoadNow()
         {
             string name = pendingScene;
-            var op = pendingOp;
             pendingScene = null;
             foreach (var g in objects.ToArray())
                 if (!g.dead && g.tr.p == null && !g.keep && !g.asset) Kill(g);
             scene = name;
             EngineHost.LoadedScenes.Add(name);
             if (EngineHost.SceneBuilders.TryGetValue(name, out var build)) EngineHost.BuildScene(build);
-            op.isDone = true;
         }
     }
 }
