@@ -29,21 +29,8 @@ public class FBManager
 
     void Login()
     {
-        FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" }, result =>
-        {
-            if (!string.IsNullOrEmpty(result.Error))
-            {
-                if (LoginResultFailAction != null) LoginResultFailAction(result.Error);
-            }
-            else if (result.Cancelled)
-            {
-                if (LoginResultCanceledAction != null) LoginResultCanceledAction();
-            }
-            else if (LoginResultSuccessAction != null)
-            {
-                LoginResultSuccessAction();
-            }
-        });
+        FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" },
+            result => Answer(result, LoginResultSuccessAction, LoginResultFailAction, LoginResultCanceledAction));
     }
 
     public void GetInvitableFriends()
@@ -62,20 +49,24 @@ public class FBManager
 
     public void Send50InviteWithHandle(string message, List<string> to)
     {
-        FB.AppRequest(message, to, callback: result =>
+        FB.AppRequest(message, to,
+            callback: result => Answer(result, SendInviteSuccessAction, SendInviteFailAction, SendInviteCancelledAction));
+    }
+
+    // An error, a cancel or a success reaches the matching action, when one is set.
+    static void Answer(IResult result, Action success, Action<string> fail, Action cancelled)
+    {
+        if (!string.IsNullOrEmpty(result.Error))
         {
-            if (!string.IsNullOrEmpty(result.Error))
-            {
-                if (SendInviteFailAction != null) SendInviteFailAction(result.Error);
-            }
-            else if (result.Cancelled)
-            {
-                if (SendInviteCancelledAction != null) SendInviteCancelledAction();
-            }
-            else if (SendInviteSuccessAction != null)
-            {
-                SendInviteSuccessAction();
-            }
-        });
+            if (fail != null) fail(result.Error);
+        }
+        else if (result.Cancelled)
+        {
+            if (cancelled != null) cancelled();
+        }
+        else if (success != null)
+        {
+            success();
+        }
     }
 }
