@@ -72,6 +72,7 @@ public static class Scenes
     {
         var gui = Ui<GUIManager>("GUIManager", parent);
         gui.GoldsText = Ui<Text>("Golds", gui.transform);
+        gui.AxesText = Ui<Text>("Axes", gui.transform);
         gui.NotifyMessagePanel = Notify(gui.transform);
         return gui;
     }
@@ -119,7 +120,7 @@ public static class Scenes
         world.listLand = new LandPanel[lands];
         for (int land = 0; land < lands; land++)
         {
-            world.listLand[land] = Ui<LandPanel>("Land" + land, world.transform, land == 0);
+            world.listLand[land] = Ui<LandPanel>("Land" + land, world.transform, false);
             world.listLand[land].landNo = land;
         }
 

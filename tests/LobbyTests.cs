@@ -45,6 +45,11 @@ public class LobbyTests : GameTest
         var gifts = Ui<GiftItemPanel>("GiftPanel", canvas, false);
         gifts.photonChatController = chat;
         var gift = Ui<GiftItem>("Gift", gifts.transform);
+        foreach (var slot in lobby.players)
+        {
+            slot.giftItemPanel = gifts;
+            slot.gameObject.AddComponent<Button>().onClick.AddListener(slot.OnClickPlayer);
+        }
         Set(Set(gift, "giftItemPanel", gifts), "goldPrice", Ui<Text>("Price", gift.transform)).price = 100;
 
         var item = Prefab<LobbyItem>("LobbyItem");
@@ -147,6 +152,7 @@ public class LobbyTests : GameTest
         Assert.Equal("Starting game", text.text);
         EngineHost.Run(1f);
         Assert.Equal("Race", Loaded());
+        Assert.True(PhotonNetwork.automaticallySyncScene);
         Assert.False(lobby.isCounting);
     }
 
@@ -213,8 +219,10 @@ public class LobbyTests : GameTest
     public void ShopItemsAreBuiltBuyingEquipsAndCostsGoldAgainRefundsAndTooLittleGoldIsRefused()
     {
         LWDataManager.SetGolds(250);
+        LWDataManager.SetAxe(3);
         Scene(Lobby);
         EngineHost.Frame();
+        Assert.Equal("250 3", GUIManager.Instance.GoldsText.text + " " + GUIManager.Instance.AxesText.text);
         Assert.Equal("300", ((Text)Get(Item(1), "priceText")).text);
         Buy(0);
         Assert.True(Context.isAxe);
@@ -284,8 +292,7 @@ public class LobbyTests : GameTest
         var mine = emoticons.emoticons[0];
         Assert.True(mine.activeSelf);
         Assert.Same(emoticons.animators[1], mine.GetComponentInChildren<Animator>().runtimeAnimatorController);
-        var sent = Assert.Single(PhotonHost.SentToOthers);
-        Assert.Equal("RpcChat", sent.method);
+        var sent = Assert.Single(PhotonHost.SentToOthers, s => s.method == "RpcChat");
         Assert.Equal(new object[] { 1, 1 }, sent.args);
         EngineHost.Run(0.1f);
         Assert.False(emoticons.panel.activeSelf);
@@ -324,15 +331,14 @@ public class LobbyTests : GameTest
         var panel = Scene(Lobby);
         var flying = panel.photonChatController.giftManager.transform;
         EngineHost.Frame();
-        panel.ShowGiftPanel(bob.ID);
+        GameObject.Find("Player1").GetComponent<Button>().onClick.Invoke();
         EngineHost.Frame();
         var item = panel.GetComponentInChildren<GiftItem>();
         Assert.Equal("100", ((Text)Get(item, "goldPrice")).text);
         item.OnClickSendGift();
         Assert.Equal(50, LWDataManager.GetGolds());
         Assert.False(panel.gameObject.activeSelf);
-        var sent = Assert.Single(PhotonHost.SentToOthers);
-        Assert.Equal("RpcGiftItem", sent.method);
+        var sent = Assert.Single(PhotonHost.SentToOthers, s => s.method == "RpcGiftItem");
         Assert.Equal(new object[] { bob.ID, 0 }, sent.args);
         var gift = flying.GetChild(0);
         Assert.Equal(Vector3.zero, gift.position);
@@ -360,7 +366,7 @@ public class LobbyTests : GameTest
         EngineHost.Frame();
         panel.GetComponentInChildren<GiftItem>().OnClickSendGift();
         Assert.True(panel.gameObject.activeSelf);
-        Assert.Empty(PhotonHost.SentToOthers);
+        Assert.DoesNotContain(PhotonHost.SentToOthers, s => s.method == "RpcGiftItem");
         Assert.Equal(100, LWDataManager.GetGolds());
         Buy(0);
         Assert.True(Context.isAxe);

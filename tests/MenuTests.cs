@@ -1,3 +1,4 @@
+using System.Linq;
 using MoreMountains.CorgiEngine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -108,9 +109,10 @@ public class MenuTests : GameTest
         Assert.Equal("Jungle", world.LevelName.text);
 
         LWDataManager.SetAdmin();
+        LWDataManager.SetCurrentSelect(1, 0);
         world = OpenLevelScene();
         Assert.Equal("45/30", world.CollectedText.text);
-        Page(world, true);
+        Assert.Equal(new[] { false, true, false }, world.listLand.Select(l => l.gameObject.activeSelf));
         Page(world, true);
         Assert.Equal("Castle", world.LevelName.text);
         world.OnClickNext();
@@ -135,7 +137,7 @@ public class MenuTests : GameTest
         LWDataManager.SetPassedBossLevel(0, 1);
         var open = new Sprite();
         var scene = Scene(Scenes.Level);
-        var buttons = Object.FindObjectsOfType<LevelButton>();
+        var buttons = Object.FindObjectsOfType<LevelButton>(true);
         buttons[1].isBoss = true;
         buttons[1].treasureOpen = open;
         EngineHost.Frame();

@@ -155,7 +155,9 @@ public class MonsterTests : GameTest
     [Fact]
     public void SelfDestroyingWalkerStopsNearThePlayerExplodesAfterItsFuseAndResets()
     {
-        var walker = Scene(() => { MenuTests.PlayerLevel(new Vector3(10, 0, 0)); return Walker(); });
+        SelfDestroy spawned = null;
+        var walker = Scene(() => { MenuTests.PlayerLevel(new Vector3(10, 0, 0)); (spawned = Walker()).isSpawned = true; return Walker(); });
+        spawned.transform.position = new Vector3(-50, 0, 0);
         var controller = walker.GetComponent<CorgiController>();
         EngineHost.Run(1f);
         Assert.Equal(4f, controller.Speed.x);
@@ -168,7 +170,8 @@ public class MonsterTests : GameTest
         EngineHost.Run(0.5f);
         Assert.False(walker.gameObject.activeSelf);
 
-        walker.Reset();
+        LevelManager.Instance.SpawnPlayer();
+        Assert.True(spawned == null);
         Assert.True(walker.gameObject.activeSelf && !walker.IsDie && !walker.AttackRange.enabled);
         Assert.Equal(Vector3.zero, walker.transform.position);
         EngineHost.Frame();

@@ -56,6 +56,7 @@ public class RaceTests : GameTest
         map.fireWork = Make("FireWork", map.transform, false);
         map.panelEndRace = Make("EndRace", map.transform, false);
         map.panelTimeOut = Make("TimeOut", map.transform, false);
+        Ui<PanelReadyController>("Ready", map.transform).textReady = Ui<Text>("ReadyText", map.transform);
         var road = Ui<RoadLineController>("RoadLine", map.transform);
         road.startPos = Make("RoadStart", road.transform).transform;
         road.endPos = Make("RoadEnd", road.transform).transform;
@@ -91,9 +92,17 @@ public class RaceTests : GameTest
         Assert.False(icons[2].gameObject.activeSelf);
         Assert.Equal("2nd", map.rankText.text);
         Assert.Equal("00:12", map.timeText.text);
-        Assert.Equal(0f, Time.timeScale);
 
-        EngineHost.Run(12.5f);
+        // Stopped until the race starts at 3 s, with "GO!!!" half a second before.
+        var mine = GameManager.Instance.Player;
+        EngineHost.SetAxis("Horizontal", 1);
+        EngineHost.Run(2.6f);
+        Assert.Equal(10f, mine.transform.position.x);
+        Assert.Equal("GO!!!", GameObject.Find("ReadyText").GetComponent<Text>().text);
+        EngineHost.Run(0.5f);
+        Assert.True(mine.transform.position.x > 10f);
+        Assert.Contains(PhotonHost.SentToOthers, s => s.method == "RpcStartGame");
+        EngineHost.Run(9.4f);
         Assert.True(map.isEndGame);
         Assert.True(map.panelTimeOut.activeSelf);
         Assert.True(GUIManager.Instance.isNoPanel);
@@ -138,34 +147,34 @@ public class RaceTests : GameTest
         var bob = PhotonHost.AddPlayer("Bob");
         bob.customProperties["Skin"] = "hat3";
         LWDataManager.SetAxe(1);
-        OrcSetup mine = null, his = null;
-        Scene(() => { mine = Orc(Make("Mine"), 1); his = Orc(Make("His"), bob.ID); return 0; });
+        Context.isAxe = Context.isShield = true;
+        OrcSetup his = null;
+        Scene(() => { var m = RaceMap(100); his = Orc(Make("His"), bob.ID); return m; });
         EngineHost.Frame();
+        EngineHost.Frame();
+        var mine = GameManager.Instance.Player.GetComponent<OrcSetup>();
         Assert.Equal("Bob", his.nameText.text);
         Assert.Equal("hat3", his.skeletonAnimator.skeleton.Skin);
         Assert.Equal("hat0", mine.skeletonAnimator.skeleton.Skin);
         Assert.False(mine.m_Crown.activeSelf);
-        mine.currentRank = 1;
-        EngineHost.Frame();
-        Assert.True(mine.crownObj.activeSelf);
+        Assert.True(mine.crownObj.activeSelf); // ahead of Bob
         Assert.True(mine.arrowObj.activeSelf);
-        mine.currentRank = 2;
+        his.transform.position = new Vector3(50, 0, 0);
+        EngineHost.Frame();
         EngineHost.Frame();
         Assert.False(mine.crownObj.activeSelf);
         mine.CmdSetReady();
         Assert.True(mine.m_IsReady);
 
-        PhotonHost.Receive(bob, his.photonView, "RpcApplyItem", true, true, false, false, bob.ID);
-        Assert.True(Has(his, "Speed"));
-        Assert.Equal(1, LWDataManager.GetAxe());
-        Context.isShield = true;
-        mine.ApplyItem(false, true, false, true);
-        var sent = Assert.Single(PhotonHost.SentToOthers);
-        Assert.Equal("RpcApplyItem", sent.method);
+        // The items bought in the lobby came with the race's local orc.
+        var sent = Assert.Single(PhotonHost.SentToOthers, s => s.method == "RpcApplyItem");
         Assert.Equal(new object[] { false, true, false, true, 1 }, sent.args);
         Assert.True(Has(mine, "Shield"));
-        Assert.Equal(6, LWDataManager.GetAxe());
+        Assert.Equal("6", GUIManager.Instance.AxesText.text);
         Assert.False(Context.isShield);
+        PhotonHost.Receive(bob, his.photonView, "RpcApplyItem", true, true, false, false, bob.ID);
+        Assert.True(Has(his, "Speed"));
+        Assert.Equal(6, LWDataManager.GetAxe());
     }
 
     // The lobby's ranking panel with its four rows.
@@ -323,6 +332,9 @@ public class RaceTests : GameTest
         mine.SendMessage("OnTriggerEnter2D", late.GetComponent<Collider2D>());
         Assert.True(late == null);
         Assert.True(mine.GetComponent<CharacterBehaviorOnline>().isFrezze);
+        Assert.Contains(PhotonHost.SentToOthers, s => s.view == mine.photonView && s.method == "RpcFreeze");
+        PhotonHost.Receive(bob, his.photonView, "RpcFreeze");
+        Assert.True(his.GetComponent<CharacterBehaviorOnline>().isFrezze);
     }
 
     // An online self-destroying walker with all its fields observed.
@@ -430,7 +442,6 @@ public class RaceTests : GameTest
         Assert.Equal("hat5", his.skeletonAnimator.skeleton.Skin);
 
         mine.CmdSetReady();
-        GameManager.Instance.UnPause(); // the manager's Awake paused the game
         EngineHost.Run(3f);
         Assert.Equal("", rounds.m_MessageText.text);
         his.CmdSetReady();

@@ -26,6 +26,8 @@ public class LobbyManager : MonoBehaviour
 
     void Start()
     {
+        // The other clients follow the master's PhotonNetwork.LoadLevel to the race.
+        PhotonNetwork.automaticallySyncScene = true;
         if (string.IsNullOrEmpty(PhotonNetwork.playerName))
             PhotonNetwork.playerName = "Player" + PhotonNetwork.player.ID;
     }

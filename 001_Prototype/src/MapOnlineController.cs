@@ -35,6 +35,7 @@ public class MapOnlineController : Photon.PunBehaviour
     {
         distance = endPoint.transform.position - startPoint.transform.position;
         GameObject orc = PhotonNetwork.Instantiate("Orc", spawmPos.transform.position + new Vector3(0, 0, -2), Quaternion.identity, 0);
+        orc.GetComponent<OrcSetup>().ApplyItem(Context.isSpeed, Context.isAxe, Context.isMagnet, Context.isShield);
         if (PhotonNetwork.room != null)
         {
             PersistentSingleton<GameManager>.Instance.IsStop = true;

@@ -11,8 +11,7 @@ public class PhotonMultiplayerGame : Photon.MonoBehaviour
 
     void Update()
     {
-        // Unscaled: the game is paused until the start.
-        if (!isStart && PhotonNetwork.isMasterClient && (timeReady -= Time.unscaledDeltaTime) <= 0)
+        if (!isStart && PhotonNetwork.isMasterClient && (timeReady -= Time.deltaTime) <= 0)
             photonView.RPC("RpcStartGame", PhotonTargets.AllViaServer);
     }
 

@@ -13,6 +13,7 @@ public static class PhotonHost
         PhotonNetwork.room.players.Add(PhotonNetwork.player);
         PhotonNetwork.lastViewID = 1000;
         nextPlayerID = 2;
+        PhotonNetwork.automaticallySyncScene = false;
         SentToOthers.Clear();
     }
 

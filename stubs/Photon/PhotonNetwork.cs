@@ -51,6 +51,8 @@ public static class PhotonNetwork
     public static string playerName { get => player.name; set => player.name = value; }
     public static PhotonPlayer[] playerList => room != null ? room.players.ToArray() : new[] { player };
     public static bool isMasterClient => player.isMasterClient;
+    // Kept only: in one process no other client is there to follow LoadLevel.
+    public static bool automaticallySyncScene;
 
     // The view's fields are set on the prefab for the copy (so they are there in its Awake), then cleared.
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, int group, object[] data = null)

@@ -16,9 +16,10 @@ public class PhotonView : MonoBehaviour
 
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        if (target == PhotonTargets.Others || target == PhotonTargets.OthersBuffered)
+        // The local player is the master client, so only an RPC to it stays here.
+        if (target != PhotonTargets.MasterClient)
             PhotonHost.SentToOthers.Add((this, methodName, parameters));
-        else
+        if (target != PhotonTargets.Others && target != PhotonTargets.OthersBuffered)
             Call(PhotonNetwork.player, methodName, parameters);
     }
 

@@ -90,12 +90,12 @@ namespace UnityEngine
         internal static bool inFrame, endPhase;
         internal static string scene = "", pendingScene;
 
-        internal static List<T> Found<T>(Type t)
+        internal static List<T> Found<T>(Type t, bool includeInactive = false)
         {
             var r = new List<T>();
             foreach (var g in objects.ToArray())
             {
-                if (g.dead || !g.activeInHierarchy || g.IsAsset) continue;
+                if (g.dead || !(includeInactive || g.activeInHierarchy) || g.IsAsset) continue;
                 if (t.IsInstanceOfType(g)) r.Add((T)(object)g);
                 foreach (var c in g.comps) if (t.IsInstanceOfType(c)) r.Add((T)(object)c);
             }

@@ -33,7 +33,7 @@ namespace UnityEngine
         // Marks the whole hierarchy (its root) as kept across scene loads.
         public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).transform.root.gameObject.keep = true;
         public static T FindObjectOfType<T>() { var a = FindObjectsOfType<T>(); return a.Length > 0 ? a[0] : default; }
-        public static T[] FindObjectsOfType<T>() => Engine.Found<T>(typeof(T)).ToArray();
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) => Engine.Found<T>(typeof(T), includeInactive).ToArray();
         public static Object FindObjectOfType(Type type) { var a = FindObjectsOfType(type); return a.Length > 0 ? a[0] : null; }
         public static Object[] FindObjectsOfType(Type type) => Engine.Found<Object>(type).ToArray();
 

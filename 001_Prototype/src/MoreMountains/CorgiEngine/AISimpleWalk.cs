@@ -4,9 +4,10 @@ using UnityEngine;
 namespace MoreMountains.CorgiEngine
 {
     /// <summary>
-    /// A monster that walks through its CorgiController and turns around at walls.
+    /// A monster that walks through its CorgiController and turns around at walls; it is reset
+    /// when the player respawns.
     /// </summary>
-    public class AISimpleWalk : BaseMonster
+    public class AISimpleWalk : BaseMonster, IPlayerRespawnListener
     {
         public float Speed = 4f;
         public bool GoesRightInitially = true;
@@ -92,6 +93,11 @@ namespace MoreMountains.CorgiEngine
         public bool isVisible()
         {
             return true;
+        }
+
+        public void onPlayerRespawnInThisCheckpoint(CheckPoint checkpoint, ICharacterBehavior player)
+        {
+            Reset();
         }
 
         public Vector2 getDirection()

@@ -5,7 +5,7 @@ namespace MoreMountains.CorgiEngine
 {
     /// <summary>
     /// The player's character, on line (with a PhotonView) and off line (without one). Only the
-    /// local player's copy reads input, dies and gets frozen.
+    /// local player's copy reads input (none while the game is stopped) and dies; a freeze reaches every copy.
     /// </summary>
     public class CharacterBehaviorOnline : Photon.PunBehaviour, ICharacterBehavior
     {
@@ -45,7 +45,7 @@ namespace MoreMountains.CorgiEngine
 
         void Update()
         {
-            if (!IsLocal || disableInPut || isEndGame || BehaviorState.IsDead)
+            if (!IsLocal || disableInPut || isEndGame || BehaviorState.IsDead || GameManager.Instance.IsStop)
                 return;
             if (isFrezze)
             {
@@ -118,6 +118,12 @@ namespace MoreMountains.CorgiEngine
             if (axe == null || !IsLocal || axe.GetComponent<SimpleProjectile>().Owner == gameObject)
                 return;
             axe.DestroyAxe();
+            photonView.RPC("RpcFreeze", PhotonTargets.All);
+        }
+
+        [PunRPC]
+        void RpcFreeze()
+        {
             StartCoroutine(Freeze());
         }
 

@@ -19,6 +19,12 @@ namespace MoreMountains.CorgiEngine
         // Once set (the race is over) no panel opens any more.
         public bool isNoPanel;
 
+        void Start()
+        {
+            RefreshGolds();
+            RefreshAxes();
+        }
+
         public void RefreshGolds()
         {
             if (GoldsText != null) GoldsText.text = LWDataManager.GetGolds().ToString();

@@ -8,20 +8,10 @@ namespace MoreMountains.CorgiEngine
     /// </summary>
     public class GameManager : PersistentSingleton<GameManager>
     {
+        // What must stand still before a start reads IsStop; Paused is a state and leaves game time running.
         public bool IsStop;
         public CharacterBehaviorOnline Player;
-        private bool _paused;
-
-        // Pausing stops game time.
-        public bool Paused
-        {
-            get { return _paused; }
-            set
-            {
-                _paused = value;
-                Time.timeScale = value ? 0f : 1f;
-            }
-        }
+        public bool Paused { get; set; }
 
         public void UnPause()
         {

@@ -24,13 +24,13 @@ namespace MoreMountains.CorgiEngine
             GUIManager.Instance.ShowExtraLive();
         }
 
-        // Revives the player at the current checkpoint and tells the respawn listeners.
+        // Revives the player at the current checkpoint and tells the respawn listeners, inactive ones too.
         public void SpawnPlayer()
         {
             if (_player == null) _player = GameManager.Instance.Player;
             if (CurrentCheckPoint == null) CurrentCheckPoint = FindObjectOfType<CheckPoint>();
             _player.RespawnAt(CurrentCheckPoint.transform);
-            foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
+            foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>(true))
             {
                 IPlayerRespawnListener listener = behaviour as IPlayerRespawnListener;
                 if (listener != null) listener.onPlayerRespawnInThisCheckpoint(CurrentCheckPoint, _player);
