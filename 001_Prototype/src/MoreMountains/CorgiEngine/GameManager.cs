@@ -1,4 +1,3 @@
-using UnityEngine;
 using MoreMountains.Tools;
 
 namespace MoreMountains.CorgiEngine
