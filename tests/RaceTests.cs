@@ -424,7 +424,7 @@ public class RaceTests : GameTest
         camera.AddComponent<ProCamera2D>();
         Make("LevelManager").AddComponent<LevelManager>();
         var platforms = Make("Platforms");
-        Make("Platform", platforms.transform).transform.position = new Vector3(2, 1, 0);
+        Make("Platform", platforms.transform).transform.position = new Vector3(2.5f, 1, 0);
         go.AddComponent<PlatformController>().platformParent = platforms;
         return rounds;
     }
@@ -454,8 +454,17 @@ public class RaceTests : GameTest
         Assert.Equal("", rounds.m_MessageText.text);
         Assert.False(GameManager.Instance.IsStop);
         // The host is its own client: the positions it sends leave its platforms where they are.
-        rounds.GetComponent<PlatformController>().UpdatePlatformOnServer();
-        Assert.Equal(new Vector3(2, 1, 0), GameObject.Find("Platform").transform.position);
+        var server = rounds.GetComponent<PlatformController>();
+        server.UpdatePlatformOnServer();
+        Assert.Equal(new Vector3(2.5f, 1, 0), GameObject.Find("Platform").transform.position);
+        // A client's copy takes the server's positions, sent as their numbers.
+        var copy = Make("Copy");
+        copy.AddComponent<NetworkIdentity>();
+        var clientPlatforms = Make("ClientPlatforms");
+        var platform = Make("ClientPlatform", clientPlatforms.transform);
+        copy.AddComponent<PlatformController>().platformParent = clientPlatforms;
+        copy.GetComponent<PlatformController>().RpcUpdatePlatform("[[2.5,1,0]]", server.GetComponent<NetworkIdentity>().netId.Value);
+        Assert.Equal(new Vector3(2.5f, 1, 0), platform.transform.position);
 
         rounds.Networkm_GameIsFinished = true;
         var writer = new NetworkWriter();

@@ -26,7 +26,7 @@ public class PlatformController : NetworkBehaviour
         for (int i = 0; i < platformParent.transform.childCount; i++)
         {
             var pos = platformParent.transform.GetChild(i).transform.position;
-            data.Add(pos);
+            data.Add(new List<object> { pos.x, pos.y, pos.z });
         }
         dataAll = Json.Serialize(data);
         RpcUpdatePlatform(dataAll, GetComponent<NetworkIdentity>().netId.Value);
@@ -36,7 +36,8 @@ public class PlatformController : NetworkBehaviour
         List<object> deserializedJson = Json.Deserialize(data) as List<object>;
         for (int i = 0; i < platformParent.transform.childCount; i++)
         {
-            platformParent.transform.GetChild(i).transform.position = (Vector3)deserializedJson[i];
+            var pos = (List<object>)deserializedJson[i];
+            platformParent.transform.GetChild(i).transform.position = new Vector3(System.Convert.ToSingle(pos[0]), System.Convert.ToSingle(pos[1]), System.Convert.ToSingle(pos[2]));
         }
 
     }
