@@ -258,6 +258,15 @@ public class MenuTests : GameTest
         revive.OnClickExtraGold();
         Assert.Equal("You are not enough Golds", BoxMessage());
         Assert.True(player.BehaviorState.IsDead);
+
+        // A ready video that fails to show: once its message is closed the countdown ends in the lose screen.
+        Object.FindObjectOfType<ConfirmBox>().OnClickOk();
+        EngineHost.AdReady = true;
+        revive.OnClickExtraVideo();
+        Assert.Equal("Sorry, no video is available now.", BoxMessage());
+        Object.FindObjectOfType<ConfirmBox>().OnClickOk();
+        EngineHost.Run(5f);
+        Assert.True(GUIManager.Instance.LosePanel.activeSelf);
     }
 
     [Fact]

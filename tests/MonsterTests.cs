@@ -63,6 +63,7 @@ public class MonsterTests : GameTest
         LevelManager.Instance.SpawnPlayer();
         Assert.Equal(new Vector3(5, 0, 0), monkey.transform.position);
         Assert.True(Body(monkey).enabled && monkey.GetComponent<Animator>().enabled);
+        Assert.NotNull(monkey.spawmPos.GetComponentInChildren<BananaController>()); // a new banana in hand
     }
 
     static SimpleObjectPooler Pool(string shot)
@@ -176,6 +177,9 @@ public class MonsterTests : GameTest
         Assert.Equal(Vector3.zero, walker.transform.position);
         EngineHost.Frame();
         Assert.Equal(4f, controller.Speed.x);
+        walker.CanJump = true; // a jumping walker jumps again after its wait
+        EngineHost.Run(1.1f);
+        Assert.Equal(10f, controller.Speed.y);
     }
 
     static void Shooter()

@@ -172,9 +172,10 @@ public class RaceTests : GameTest
         Assert.True(Has(mine, "Shield"));
         Assert.Equal("6", GUIManager.Instance.AxesText.text);
         Assert.False(Context.isShield);
+        LWDataManager.SetAxe(5); // one thrown since; Bob's axe is his own
         PhotonHost.Receive(bob, his.photonView, "RpcApplyItem", true, true, false, false, bob.ID);
         Assert.True(Has(his, "Speed"));
-        Assert.Equal(6, LWDataManager.GetAxe());
+        Assert.Equal(5, LWDataManager.GetAxe());
     }
 
     // The lobby's ranking panel with its four rows.
@@ -244,6 +245,12 @@ public class RaceTests : GameTest
         Assert.Equal("  ", Row(ranking, 1));
         Assert.Equal(golds, LWDataManager.GetGolds());
         Assert.False(Context.runAlone);
+
+        EngineHost.Run(10.1f); // a later race in company pays the last 10 again
+        PhotonNetwork.room.customProperties["4th"] = "1-";
+        Context.isEngame = true;
+        ranking.gameObject.SetActive(true);
+        Assert.Equal(golds + 10, LWDataManager.GetGolds());
     }
 
     [Fact]
@@ -457,9 +464,9 @@ public class RaceTests : GameTest
         var server = rounds.GetComponent<PlatformController>();
         server.UpdatePlatformOnServer();
         Assert.Equal(new Vector3(2.5f, 1, 0), GameObject.Find("Platform").transform.position);
-        // A client's copy takes the server's positions, sent as their numbers.
+        // A client's copy (same netId) takes the server's positions, sent as their numbers.
         var copy = Make("Copy");
-        copy.AddComponent<NetworkIdentity>();
+        copy.AddComponent<NetworkIdentity>().MakeClientCopyOf(server.GetComponent<NetworkIdentity>());
         var clientPlatforms = Make("ClientPlatforms");
         var platform = Make("ClientPlatform", clientPlatforms.transform);
         copy.AddComponent<PlatformController>().platformParent = clientPlatforms;

@@ -28,7 +28,7 @@ public class DialogueZone : MonoBehaviour
     public float rotate;
 
     /// <summary>
-    /// Only one prompt may exist at a time.
+    /// Only one prompt is shown at a time; a hidden one may still be fading out.
     /// </summary>
     public virtual bool CanShowPrompt()
     {
@@ -47,7 +47,7 @@ public class DialogueZone : MonoBehaviour
     protected virtual void OnEnable()
     {
         _collider = GetComponent<Collider2D>();
-        if (AlwaysShowPrompt)
+        if (AlwaysShowPrompt && CanShowPrompt())
         {
             ShowPrompt();
         }
@@ -68,10 +68,13 @@ public class DialogueZone : MonoBehaviour
 
     public virtual IEnumerator HidePrompt()
     {
-        StartCoroutine(MoreMountains.Tools.MMFade.FadeCanvasGroup(_buttonA.GetComponent<CanvasGroup>(), 0.2f, 0f));
+        // Let go at once, so a player who comes back during the fade gets a new prompt.
+        GameObject prompt = _buttonA;
+        _buttonA = null;
+        StartCoroutine(MoreMountains.Tools.MMFade.FadeCanvasGroup(prompt.GetComponent<CanvasGroup>(), 0.2f, 0f));
         // Waits slightly longer than the 0.2 second fade before destroying the prompt.
         yield return new WaitForSeconds(0.3f);
-        Destroy(_buttonA);
+        Destroy(prompt);
     }
 
     protected virtual void OnTriggerEnter2D(Collider2D collider)

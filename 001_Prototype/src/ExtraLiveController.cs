@@ -142,7 +142,7 @@ public class ExtraLiveController : MonoBehaviour
         show.resultCallback = HandleShowResult;
 
         // With the ad shown, the countdown stays paused until the result callback respawns the
-        // player or shows a message.
+        // player or its message is dismissed.
         if (Advertisement.IsReady())
         {
             Advertisement.Show(null, show);
@@ -172,9 +172,12 @@ public class ExtraLiveController : MonoBehaviour
                 Analytics.LogSpawn();
                 this.gameObject.SetActive(false);
                 break;
-            // The countdown remains paused here; nothing in this method resumes it.
+            // The countdown resumes once the player dismisses the message.
             case ShowResult.Failed:
-                Confirm.AddMessageYes("Sorry, no video is available now.");
+                Confirm.AddMessageYes("Sorry, no video is available now.", delegate(object e)
+                {
+                    IsPause = false;
+                });
                 Debug.Log("Sorry, no video is available now.");
                 break;
         }

@@ -73,9 +73,13 @@ public class MonkeyController : BaseMonster,IPlayerRespawnListener {
 
         _collider2D.enabled = true;
         _animator.enabled = true;
-        // SetActive(true) runs OnEnable only if the object was inactive, and that refills a thrown
-        // banana.
+        // SetActive(true) runs OnEnable only if the object was inactive, so a thrown banana is
+        // refilled here too.
         gameObject.SetActive(true);
+        if (banana == null)
+        {
+            Spawm();
+        }
         transform.position = originPos;
     }
     public void onPlayerRespawnInThisCheckpoint(CheckPoint checkpoint, ICharacterBehavior player)

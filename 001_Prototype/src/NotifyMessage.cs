@@ -21,6 +21,7 @@ public class NotifyMessage : MonoBehaviour
     {
         notifyText.text = text;
         gameObject.SetActive(true);
+        StopAllCoroutines();
         StartCoroutine(showNotify());
 
     }

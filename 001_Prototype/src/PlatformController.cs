@@ -45,7 +45,7 @@ public class PlatformController : NetworkBehaviour
     public void RpcUpdatePlatform(string data,uint id)
     {
         Debug.Log("Update Platform");
-        if(GetComponent<NetworkIdentity>().netId.Value != id){
+        if(!isServer){
              UpdatePlatformOnClient(data);
         }
        

@@ -29,10 +29,14 @@ public class RankPanel : MonoBehaviour {
         textName.text = name;
         textCoin.text = "+" + coin;
 
-        // The row for the local player is highlighted; the highlight is never turned off here.
+        // Only the row for the local player is highlighted.
         if ("YOU".Equals(name))
         {
             GetComponent<Image>().enabled = true; //highlight
+        }
+        else
+        {
+            GetComponent<Image>().enabled = false;
         }
     }
 }

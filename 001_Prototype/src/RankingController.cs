@@ -16,6 +16,11 @@ public class RankingController : MonoBehaviour
     public Image imageLastScene;
     static System.Action rewardCallback;
     private float cooldown = 5;
+    int[] givenBonus;
+    private void Awake()
+    {
+        givenBonus = (int[])coinBonus.Clone();
+    }
     private void OnEnable()
     {
         ExitGames.Client.Photon.Hashtable h = new ExitGames.Client.Photon.Hashtable();
@@ -34,6 +39,8 @@ public class RankingController : MonoBehaviour
         }
 
         string rankdataString = string.Empty;
+        // Each race starts from the given bonuses; the changes below last for this race only.
+        coinBonus = (int[])givenBonus.Clone();
         Room room = PhotonNetwork.room;
         for (int i = 0; i < rankString.Length; i++)
         {

@@ -135,11 +135,11 @@ public class SelfDestroy : AISimpleWalk
     }
     public override void Reset()
     {
-        // Spawned instances are destroyed rather than reset. Placed ones restore the fuse,
-        // direction, scale, position and collisions.
+        // Spawned instances are destroyed rather than reset. Placed ones restore the fuse, the
+        // jump wait, direction, scale, position and collisions.
         if (!isSpawned)
         {
-            Explosioned = false; cooldownExplosion = 1f; Explosion = false;
+            Explosioned = false; cooldownExplosion = 1f; Explosion = false; isWait = false;
             AttackRange.enabled = false;
             IsDie = false;
             _direction = _initialDirection;

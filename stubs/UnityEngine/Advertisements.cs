@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (ads, plain): no ad is ever ready; showing one reports Failed.
+// Stand-in for Unity Ads (ads, plain): an ad is ready only when the host says so (EngineHost.AdReady); showing one reports Failed.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -12,7 +12,7 @@ namespace UnityEngine.Advertisements
 
     public static class Advertisement
     {
-        public static bool IsReady(string placementId = null) => false;
+        public static bool IsReady(string placementId = null) => EngineHost.AdReady;
         public static void Show(string placementId = null, ShowOptions showOptions = null) => showOptions?.resultCallback?.Invoke(ShowResult.Failed);
     }
 }

@@ -9,6 +9,8 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         public static readonly List<string> LoadedScenes = new List<string>();
         public static bool QuitRequested;
+        // Whether Unity Ads says an ad is ready (showing it still fails).
+        public static bool AdReady;
         // What the game's messages and coroutines threw (the engine logs it and goes on).
         public static readonly List<Exception> Exceptions = new List<Exception>();
         public static readonly List<(string shape, Vector3 center, Vector3 size, float radius, Color color)> GizmoCalls = new List<(string, Vector3, Vector3, float, Color)>();
@@ -36,7 +38,7 @@ namespace UnityEngine
             LoadedScenes.Clear();
             GizmoCalls.Clear();
             Gizmos.color = Color.white;
-            QuitRequested = false;
+            QuitRequested = AdReady = false;
             Exceptions.Clear();
         }
 

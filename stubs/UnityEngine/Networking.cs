@@ -21,19 +21,21 @@ namespace UnityEngine.Networking
     public static class NetworkCRC { public static void RegisterBehaviour(string name, int channel) { } }
     public class NetworkManager : MonoBehaviour { }
 
-    // Every identity, a copy included, gets a fresh netId.
+    // Every identity gets a fresh netId; the host's MakeClientCopyOf turns one into a client's copy of a server's object.
     public class NetworkIdentity : MonoBehaviour
     {
         static uint last;
-        readonly NetworkInstanceId id = new NetworkInstanceId(++last);
+        NetworkInstanceId id = new NetworkInstanceId(++last);
         public NetworkInstanceId netId => id;
+        public bool isServer { get; private set; } = NetworkServer.active;
+        public void MakeClientCopyOf(NetworkIdentity server) { id = server.id; isServer = false; }
     }
 
     public class NetworkBehaviour : MonoBehaviour
     {
         public delegate void CmdDelegate(NetworkBehaviour obj, NetworkReader reader);
         static readonly Dictionary<int, (Type type, CmdDelegate call)> rpcs = new Dictionary<int, (Type, CmdDelegate)>();
-        public bool isServer => NetworkServer.active;
+        public bool isServer => GetComponent<NetworkIdentity>()?.isServer ?? NetworkServer.active;
         public uint syncVarDirtyBits { get; private set; }
         protected void SetSyncVar<T>(T value, ref T fieldValue, uint dirtyBit)
         {

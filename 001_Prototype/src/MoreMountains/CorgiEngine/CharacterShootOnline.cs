@@ -438,7 +438,7 @@ namespace MoreMountains.CorgiEngine
                 if (!photonView.isMine)
                 {
                     transform.position = pos;
-                    p_ShootStop();
+                    p_Flip();
                 }
             RpcFlip(pos, requesterID);
 
