@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 16-23: the lobby's messages, countdown, info panel, shop, skins, chat, gifts and invite box.
+// The lobby's messages, countdown, info panel, shop, skins, chat, gifts and invite box.
 public class LobbyTests : GameTest
 {
     static string BoxMessage() => ((Text)Get(Object.FindObjectOfType<ConfirmBox>(), "messageText")).text;

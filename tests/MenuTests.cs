@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1-8: the menus and the single-player level's screens.
+// The menus and the single-player level's screens.
 public class MenuTests : GameTest
 {
     static string BoxMessage() => ((Text)Get(Object.FindObjectOfType<ConfirmBox>(), "messageText")).text;

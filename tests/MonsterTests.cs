@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9-14: the level's monsters, the knights' pool and the dialogue zone.
+// The level's monsters, the knights' pool and the dialogue zone.
 public class MonsterTests : GameTest
 {
     static GameObject Prefab(string name) => EngineHost.MakePrefab(new GameObject(name));

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.Purchasing.Security;
 using Xunit;
 
-// Jobs 31-34: the test movement scene, the lobby helpers and the public calls.
+// The test movement scene, the lobby helpers and the public calls.
 public class PublicCallTests : GameTest
 {
     [Fact]

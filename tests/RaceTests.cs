@@ -7,7 +7,7 @@ using UnityEngine.Networking;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 24-30: the race map, the finish, the orcs, the ranking, the axes, online monsters, the UNET rounds.
+// The race map, the finish, the orcs, the ranking, the axes, online monsters, the UNET rounds.
 public class RaceTests : GameTest
 {
     // An orc as the "Orc" prefab holds it; owner is its PhotonView's owner (PhotonNetwork.Instantiate sets it on a copy).

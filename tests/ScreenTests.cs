@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Job 15: the small screens.
+// The small screens.
 public class ScreenTests : GameTest
 {
     [Fact]
