@@ -13,7 +13,7 @@ public class AxeOnline : Photon.MonoBehaviour {
     void Awake() {
         double timeNow = PhotonNetwork.time;
         object[] instantiationData = this.photonView.instantiationData;
-        // Instantiation data layout: [0] owner player id, [1] initial velocity, [2] direction, [3]
+        // Instantiation data layout: [0] owner player id, [1] direction, [2] initial velocity, [3]
         // network spawn time, [4] axe sprite index.
         double startAxe = (double)instantiationData[3];
         int axeIndex = (int)instantiationData[4];
@@ -31,10 +31,10 @@ public class AxeOnline : Photon.MonoBehaviour {
                 break;
             }
         }
-        Vector2 initialVelocity = (Vector2)instantiationData[1];
-        Vector2 direction = (Vector2)instantiationData[2];
+        Vector2 direction = (Vector2)instantiationData[1];
+        Vector2 initialVelocity = (Vector2)instantiationData[2];
         SimpleProjectile projectile = GetComponent<SimpleProjectile>();
-        projectile.Initialize(objectParent, initialVelocity, direction);
+        projectile.Initialize(objectParent, direction, initialVelocity);
         // Advances the axe by the network delay so remote copies line up; at speed 10 and 0.1 s
         // lag it moves 1 unit forward.
         this.transform.Translate(projectile.Direction * ((Mathf.Abs(projectile.InitialVelocity.x) + projectile.Speed) * 1f * (float)(timeNow - startAxe)), Space.Self);

@@ -84,12 +84,12 @@ public class MultiPlayerGameManager : NetworkBehaviour
         }
     }
 
-    public static void AddOrc(GameObject tank, int playerNum, string c, string name, int localID)
+    public static void AddOrc(GameObject tank, int playerNum, string skin, string name, int localID)
     {
         OrcManager o = new OrcManager();
 
         o.m_Instance = tank;
-        o.m_PlayerSkin = c;
+        o.m_PlayerSkin = skin;
         o.m_PlayerName = name;
         o.m_LocalPlayerID = localID;
         o.Setup();
@@ -446,21 +446,21 @@ public class MultiPlayerGameManager : NetworkBehaviour
             writer.Write(m_GameIsFinished);
             return true;
         }
-        bool flag = false;
+        bool wroteDirtyBits = false;
         if ((syncVarDirtyBits & 1u) != 0u)
         {
-            if (!flag)
+            if (!wroteDirtyBits)
             {
                 writer.WritePackedUInt32(syncVarDirtyBits);
-                flag = true;
+                wroteDirtyBits = true;
             }
             writer.Write(m_GameIsFinished);
         }
-        if (!flag)
+        if (!wroteDirtyBits)
         {
             writer.WritePackedUInt32(syncVarDirtyBits);
         }
-        return flag;
+        return wroteDirtyBits;
     }
 
     public override void OnDeserialize(NetworkReader reader, bool initialState)
@@ -470,8 +470,8 @@ public class MultiPlayerGameManager : NetworkBehaviour
             m_GameIsFinished = reader.ReadBoolean();
             return;
         }
-        int num = (int)reader.ReadPackedUInt32();
-        if ((num & 1) != 0)
+        int dirtyBits = (int)reader.ReadPackedUInt32();
+        if ((dirtyBits & 1) != 0)
         {
             m_GameIsFinished = reader.ReadBoolean();
         }

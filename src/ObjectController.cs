@@ -17,8 +17,8 @@ public class ObjectController : MonoBehaviour {
             transform.position += new Vector3(moveHorizontal, moveVertical, 0f) * speedMove * Time.deltaTime;
             if (Input.GetKeyDown(KeyCode.Space)) {
                 // Spawned over the network; only this client's copy is marked controllable.
-                GameObject objx = PhotonNetwork.Instantiate("Bullet", transform.position, Quaternion.identity, 0);
-                objx.GetComponent<BulletScript>().isControllable = true;
+                GameObject bullet = PhotonNetwork.Instantiate("Bullet", transform.position, Quaternion.identity, 0);
+                bullet.GetComponent<BulletScript>().isControllable = true;
             }
         }
     }

@@ -312,7 +312,7 @@ namespace MoreMountains.CorgiEngine
             }
 
             // we store and instantiate the new weapon
-            _weapon = (Weapon)Instantiate(newWeapon, WeaponAttachment.transform.position, WeaponAttachment.transform.rotation);
+            _weapon = Instantiate(newWeapon, WeaponAttachment.transform.position, WeaponAttachment.transform.rotation);
             _weapon.transform.parent = this.transform;
             _weapon.SetGunFlamesEmission(false);
             _weapon.SetGunShellsEmission(false);
@@ -383,8 +383,7 @@ namespace MoreMountains.CorgiEngine
                 _characterBehavior.BehaviorState.FiringDirection = CharacterBehaviorState.FiringDirections.Right;
             }
 
-            bool facingRight2 = transform.localScale.x > 0;
-            float mirror = facingRight2 ? 1 : -1;
+            float mirror = transform.localScale.x > 0 ? 1 : -1;
             // Rotating up by -angle gives (1,0) for 90 and (-1,0) for -90.
             firingDirection = Quaternion.Euler(0, 0, -angle) * firingDirection;
             // Both the right-facing (90, mirror 1) and left-facing (-90, mirror -1) cases give 0.
@@ -393,17 +392,17 @@ namespace MoreMountains.CorgiEngine
 
 
             // Receivers read this data back by index, so the order of the entries must not change.
-            object[] instanceDate = new object[5];
-            instanceDate[0] = photonView.ownerId;
-            instanceDate[1] = firingDirection;
-            instanceDate[2] = _controller.Speed;
+            object[] instantiationData = new object[5];
+            instantiationData[0] = photonView.ownerId;
+            instantiationData[1] = firingDirection;
+            instantiationData[2] = _controller.Speed;
             // PhotonNetwork.time is a clock shared by all clients in the room.
-            instanceDate[3] = PhotonNetwork.time;
+            instantiationData[3] = PhotonNetwork.time;
             // playerSkin must be "hat" followed by digits, for example "hat3" gives 3. Anything
             // else makes int.Parse throw after the axe has already been spent.
-            instanceDate[4] = int.Parse(Context.playerSkin.Replace("hat", string.Empty));
+            instantiationData[4] = int.Parse(Context.playerSkin.Replace("hat", string.Empty));
             // PUN loads this prefab by name from a Resources folder.
-            var projectile = PhotonNetwork.Instantiate("AxeProjectileOnline", _weapon.ProjectileFireLocation.position, _weapon.ProjectileFireLocation.rotation, 0, instanceDate).GetComponent<SimpleProjectile>();
+            var projectile = PhotonNetwork.Instantiate("AxeProjectileOnline", _weapon.ProjectileFireLocation.position, _weapon.ProjectileFireLocation.rotation, 0, instantiationData).GetComponent<SimpleProjectile>();
             
             FXPlayGunSound();
         }
