@@ -17,7 +17,7 @@ public class DialogueZone : MonoBehaviour
     /// the position of the visual prompt relative to this object
     public Vector3 PromptRelativePosition = Vector3.zero;
 
-    protected GameObject _buttonA;
+    protected GameObject _prompt;
     protected Collider2D _collider;
     protected ICharacterBehavior _character;
 
@@ -32,7 +32,7 @@ public class DialogueZone : MonoBehaviour
     /// </summary>
     public virtual bool CanShowPrompt()
     {
-        if (_buttonA == null)
+        if (_prompt == null)
         {
             return true;
         }
@@ -55,12 +55,12 @@ public class DialogueZone : MonoBehaviour
 
     public virtual void ShowPrompt()
     {
-        _buttonA = (GameObject)Instantiate(DialoguePrefab);
+        _prompt = Instantiate(DialoguePrefab);
         // The prompt is placed relative to the collider's centre, so a Collider2D is required.
-        _buttonA.transform.position = _collider.bounds.center + PromptRelativePosition;
-        _buttonA.transform.parent = this.transform;
-        _buttonA.GetComponent<DialogueBox>().Init(firstText, mainText, buttonSprite, rotate, isShowButtonBg);
-        CanvasGroup canvasGroup = _buttonA.GetComponent<CanvasGroup>();
+        _prompt.transform.position = _collider.bounds.center + PromptRelativePosition;
+        _prompt.transform.parent = this.transform;
+        _prompt.GetComponent<DialogueBox>().Init(firstText, mainText, buttonSprite, rotate, isShowButtonBg);
+        CanvasGroup canvasGroup = _prompt.GetComponent<CanvasGroup>();
         // Starts invisible and fades in over 0.2 seconds.
         canvasGroup.alpha = 0f;
         StartCoroutine(MMFade.FadeCanvasGroup(canvasGroup, 0.2f, 1f));
@@ -69,8 +69,8 @@ public class DialogueZone : MonoBehaviour
     public virtual IEnumerator HidePrompt()
     {
         // Let go at once, so a player who comes back during the fade gets a new prompt.
-        GameObject prompt = _buttonA;
-        _buttonA = null;
+        GameObject prompt = _prompt;
+        _prompt = null;
         StartCoroutine(MoreMountains.Tools.MMFade.FadeCanvasGroup(prompt.GetComponent<CanvasGroup>(), 0.2f, 0f));
         // Waits slightly longer than the 0.2 second fade before destroying the prompt.
         yield return new WaitForSeconds(0.3f);
@@ -120,7 +120,7 @@ public class DialogueZone : MonoBehaviour
         }
 
         // Always-shown prompts are never hidden on exit.
-        if ((_buttonA != null) && !AlwaysShowPrompt)
+        if ((_prompt != null) && !AlwaysShowPrompt)
         {
             StartCoroutine(HidePrompt());
         }

@@ -34,7 +34,7 @@ public class RankingController : MonoBehaviour
         }
         if (Context.textureLastscene != null)
         {
-            imageLastScene.sprite = Sprite.Create(Context.textureLastscene, new Rect(0, 0, Context.textureLastscene.width, Context.textureLastscene.height), new Vector2(0, 0));
+            imageLastScene.sprite = Sprite.Create(Context.textureLastscene, new Rect(0, 0, Context.textureLastscene.width, Context.textureLastscene.height), Vector2.zero);
             imageLastScene.enabled = true;
         }
 

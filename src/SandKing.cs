@@ -21,7 +21,7 @@ public class SandKing : BaseMonster
     [SerializeField] private Transform soildBreak;
     [SerializeField] private Transform left;
     [SerializeField] private Transform right;
-    private Vector3 makerPositionDefault;
+    private Vector3 markerPositionDefault;
     public float Speed = 7f;
     public SimpleObjectPooler thronePooler;
     public SimpleObjectPooler sandPooler;
@@ -60,7 +60,7 @@ public class SandKing : BaseMonster
         // -1 loops the marker fade forever. The default marker position is read after the tween
         // starts.
         marker.GetComponent<SpriteRenderer>().DOFade(.5f, .5f).SetLoops(-1, LoopType.Restart);
-        makerPositionDefault = marker.position;
+        markerPositionDefault = marker.position;
 
         #region FSM
 
@@ -141,10 +141,10 @@ public class SandKing : BaseMonster
 
     public void ShootSand(Vector3 initpos,Vector3 direction, Vector3 rotate)
     {
-        var throne = sandPooler.GetPooledGameObject().GetComponent<SimpleProjectile>();
-        throne.gameObject.SetActive(true);
-        throne.transform.position = initpos;
-        throne.Initialize(this.gameObject, direction, Vector2.one * 3f);
+        var sand = sandPooler.GetPooledGameObject().GetComponent<SimpleProjectile>();
+        sand.gameObject.SetActive(true);
+        sand.transform.position = initpos;
+        sand.Initialize(this.gameObject, direction, Vector2.one * 3f);
     }
 
     #endregion
@@ -457,8 +457,8 @@ public class SandKing : BaseMonster
 
             // The integer Random.Range(-1, 1) returns -1 or 0, and Mathf.Sign(0) is 1, so each
             // side is picked about half the time.
-            float posX = Mathf.Sign(Random.Range(-1, 1));
-            isRight = posX > 0;
+            float side = Mathf.Sign(Random.Range(-1, 1));
+            isRight = side > 0;
             if (isRight)
             {
                 sandking.transform.localScale = new Vector3(1, 1, 1);

@@ -5,16 +5,16 @@ using MoreMountains.CorgiEngine;
 using MoreMountains.Tools;
 
 /// <summary>
-/// Walker that stops and explodes once the player comes within rangDestroy. Explosion marks the
-/// fuse as lit and Explosioned marks it as done, so the blast happens only once.
+/// Walker that stops and explodes once the player comes within rangDestroy. fuseLit marks the
+/// fuse as lit and exploded marks it as done, so the blast happens only once.
 /// </summary>
 public class SelfDestroy : AISimpleWalk
 {
     public GameObject destroyPrefab;
     public float rangDestroy = 2.5f;
     public Collider2D AttackRange;
-    bool Explosion=false;
-    bool Explosioned=false;
+    bool fuseLit=false;
+    bool exploded=false;
     float cooldownExplosion = 1f;
     public AudioClip explosionSound;
     private void OnEnable()
@@ -49,7 +49,7 @@ public class SelfDestroy : AISimpleWalk
 			else
             {
 				if (isWait)
-					_controller.SetSpeed(new Vector2(0, 0));
+					_controller.SetSpeed(Vector2.zero);
 				else if ( !_controller.State.IsGrounded)
 				{
 					_controller.SetHorizontalForce(_direction.x * Speed);
@@ -72,9 +72,9 @@ public class SelfDestroy : AISimpleWalk
 				UpdateAnimator();
 			}
            
-            if (!Explosioned)
+            if (!exploded)
             {
-                if (!Explosion)
+                if (!fuseLit)
                 {
                     // Uses the full 3D distance between positions, 2.5 units by default.
                     if ((PersistentSingleton<GameManager>.Instance.Player.transform.position - transform.position).magnitude < rangDestroy)
@@ -83,10 +83,10 @@ public class SelfDestroy : AISimpleWalk
                         // isWait keeps the walker frozen for the rest of the fuse.
                         isWait = true;
                         GetComponent<Animator>().SetTrigger("Explosion");
-                        Explosion = true;
+                        fuseLit = true;
                     }
                 }
-                if (Explosion)
+                if (fuseLit)
                 {
                     if (isWait)
                         _controller.SetSpeed(Vector2.zero);
@@ -95,7 +95,7 @@ public class SelfDestroy : AISimpleWalk
                     if (cooldownExplosion <= 0)
                     {
                         // Set before Die so this branch never runs twice.
-                        Explosioned = true;
+                        exploded = true;
                         Die();
                         // The damage area turns on as the body's own collider goes off, and it
                         // lasts until the object is deactivated 0.5 seconds later.
@@ -139,7 +139,7 @@ public class SelfDestroy : AISimpleWalk
         // jump wait, direction, scale, position and collisions.
         if (!isSpawned)
         {
-            Explosioned = false; cooldownExplosion = 1f; Explosion = false; isWait = false;
+            exploded = false; cooldownExplosion = 1f; fuseLit = false; isWait = false;
             AttackRange.enabled = false;
             IsDie = false;
             _direction = _initialDirection;
