@@ -7,11 +7,11 @@ public class IconRoadlineHurt : MonoBehaviour
     float timeHurt= 2f;
     float timeOut = 0.1f;
     Color color = Color.white;
-    float transperentColor;
+    float startAlpha;
     // Use this for initialization
     void Start()
     {
-        transperentColor = GetComponent<Image>().color.a;
+        startAlpha = GetComponent<Image>().color.a;
     }
     void OnEnable()
     {
@@ -31,14 +31,14 @@ public class IconRoadlineHurt : MonoBehaviour
             {
                 timeOut = 0.1f;
                 color = color == Color.white ? Color.red : Color.white;
-                color.a = transperentColor;
+                color.a = startAlpha;
                 GetComponent<Image>().color = color;
             }
         }
         else
         {
             Color c = Color.white;
-            c.a = transperentColor;
+            c.a = startAlpha;
             GetComponent<Image>().color = c;
             GetComponent<IconRoadlineHurt>().enabled = false;
         }

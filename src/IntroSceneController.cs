@@ -13,7 +13,7 @@ public class IntroSceneController : MonoBehaviour
     int currentIntro = 0;
     public Image fader;
 
-    float timmer = 1f;
+    float timer = 1f;
     // Use this for initialization
     void Start()
     {
@@ -23,8 +23,8 @@ public class IntroSceneController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timmer -= Time.deltaTime;
-        if (timmer <= 0 && Input.GetMouseButtonDown(0))
+        timer -= Time.deltaTime;
+        if (timer <= 0 && Input.GetMouseButtonDown(0))
         {
             if (intros[1].activeInHierarchy)
             {
@@ -40,10 +40,10 @@ public class IntroSceneController : MonoBehaviour
                 if (currentIntro > 1)
                     currentIntro = 1;
 
-                timmer = 1f;
+                timer = 1f;
             }
         }
-        else if (timmer <= -1)
+        else if (timer <= -1)
         {
             if (intros[1].activeInHierarchy)
             {
@@ -59,7 +59,7 @@ public class IntroSceneController : MonoBehaviour
                 if (currentIntro > 1)
                     currentIntro = 1;
 
-                timmer = 1f;
+                timer = 1f;
             }
         }
     }

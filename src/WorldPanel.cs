@@ -14,20 +14,20 @@ public class WorldPanel : MonoBehaviour
 {
     private Animator _Animator;
     public Button NextButton;
-    private bool NextButton_Interateable;
+    private bool NextButton_Interactable;
     public Button PrevButton;
-    private bool PrevButton_Interateable;
+    private bool PrevButton_Interactable;
     public Text CollectedText;
     public Text LevelName;
     public LandPanel[] listLand;
-    private int NextLevel;
+    private int landStep;
     public CanvasGroup notifyImage;
     public CanvasGroup comingSoonImage;
     public AudioClip scrollSound;
     public AudioClip noneSound;
     private int MessageType;
     public Text CollectStartRequire;
-    private int currentScene;
+    private int currentLandIndex;
     private bool enableClick;
 
     void Start()
@@ -38,8 +38,8 @@ public class WorldPanel : MonoBehaviour
         int currentLand = int.Parse(currentSelect.Split('-')[0]);
 
         listLand[currentLand].gameObject.SetActive(true);
-        currentScene = currentLand;
-        // NextLevel is 0 here, so this only refreshes the page without moving.
+        currentLandIndex = currentLand;
+        // landStep is 0 here, so this only refreshes the page without moving.
         UpdateButtonState();
         EnableClick();
     }
@@ -52,7 +52,7 @@ public class WorldPanel : MonoBehaviour
         {
             return;
         }
-        if (!NextButton_Interateable)
+        if (!NextButton_Interactable)
         {
             // Prevents stacking another notification while one is still fading.
             if (!notifyImage.gameObject.activeInHierarchy && !comingSoonImage.gameObject.activeInHierarchy)
@@ -62,13 +62,13 @@ public class WorldPanel : MonoBehaviour
             }
             return;
         }
-        if (currentScene <= StaticContext.listLand.Count)
+        if (currentLandIndex <= StaticContext.listLand.Count)
         {
             SoundManager.Instance.PlayOneShot(scrollSound);
-            NextButton_Interateable = false;
-            NextLevel = 1;
+            NextButton_Interactable = false;
+            landStep = 1;
             // The page switch happens later: the animation is expected to call UpdateButtonState,
-            // which applies NextLevel.
+            // which applies landStep.
             _Animator.SetTrigger("Close");
             enableClick = false;
         }
@@ -113,7 +113,7 @@ public class WorldPanel : MonoBehaviour
         {
             return;
         }
-        if (!PrevButton_Interateable)
+        if (!PrevButton_Interactable)
         {
             if (!notifyImage.gameObject.activeInHierarchy && !comingSoonImage.gameObject.activeInHierarchy)
             {
@@ -122,53 +122,53 @@ public class WorldPanel : MonoBehaviour
             }
             return;
         }
-        if (currentScene > 0)
+        if (currentLandIndex > 0)
         {
             SoundManager.Instance.PlayOneShot(scrollSound);
-            NextLevel = -1;
+            landStep = -1;
             _Animator.SetTrigger("Close");
-            PrevButton_Interateable = false;
+            PrevButton_Interactable = false;
             enableClick = false;
         }
     }
 
     /// <summary>
-    /// Applies the pending NextLevel step, then recomputes the arrows, counter and title for the
+    /// Applies the pending landStep, then recomputes the arrows, counter and title for the
     /// new page.
     /// </summary>
     public void UpdateButtonState()
     {
         // Refuses a step that would go below world 0, leaving the page unchanged.
-        if (currentScene + NextLevel < 0)
+        if (currentLandIndex + landStep < 0)
         {
             return;
         }
-        listLand[currentScene].gameObject.SetActive(false);
-        currentScene += NextLevel;
-        listLand[currentScene].gameObject.SetActive(true);
+        listLand[currentLandIndex].gameObject.SetActive(false);
+        currentLandIndex += landStep;
+        listLand[currentLandIndex].gameObject.SetActive(true);
 
-		int currentMagicStone = LWDataManager.CountMagicStone(currentScene);
+		int currentMagicStone = LWDataManager.CountMagicStone(currentLandIndex);
 		if (LWDataManager.IsAdmin()) {
 			currentMagicStone = 45;
 		}
         // Each level gives 3 stones, e.g. 10 levels show as "n/30".
-        CollectedText.text = currentMagicStone + "/" + StaticContext.listLand[currentScene].TotalLevel * 3;
+        CollectedText.text = currentMagicStone + "/" + StaticContext.listLand[currentLandIndex].TotalLevel * 3;
 
         // Next opens only if a further world exists and this world's stones meet its MagicStone
         // requirement.
-        if (currentScene < StaticContext.listLand.Count - 1 && currentMagicStone >= StaticContext.listLand[currentScene].MagicStone)
+        if (currentLandIndex < StaticContext.listLand.Count - 1 && currentMagicStone >= StaticContext.listLand[currentLandIndex].MagicStone)
         {
             NextButton.targetGraphic.GetComponent<Image>().color = Color.white;
-            NextButton_Interateable = true;
+            NextButton_Interactable = true;
         }
         else
         {
-            if (currentScene == StaticContext.listLand.Count - 1)
+            if (currentLandIndex == StaticContext.listLand.Count - 1)
             {
                 Image image = NextButton.targetGraphic.GetComponent<Image>();
                 NextButton.targetGraphic.GetComponent<Image>().color = new Color(0.67058825f, 0.67058825f, 0.67058825f);
                 image.SetAlpha(0.7f);
-                NextButton_Interateable = false;
+                NextButton_Interactable = false;
                 MessageType = 1;
             }
             else
@@ -176,32 +176,32 @@ public class WorldPanel : MonoBehaviour
                 Image image = NextButton.targetGraphic.GetComponent<Image>();
                 NextButton.targetGraphic.GetComponent<Image>().color = new Color(0.67058825f, 0.67058825f, 0.67058825f);
                 image.SetAlpha(0.7f);
-                NextButton_Interateable = false;
+                NextButton_Interactable = false;
                 MessageType = 0;
-                CollectStartRequire.text = "Collect " + StaticContext.listLand[currentScene].MagicStone;
+                CollectStartRequire.text = "Collect " + StaticContext.listLand[currentLandIndex].MagicStone;
             }
         }
 
-        if (currentScene > 0)
+        if (currentLandIndex > 0)
         {
             PrevButton.interactable = true;
             PrevButton.targetGraphic.GetComponent<Image>().color = Color.white;
-            PrevButton_Interateable = true;
+            PrevButton_Interactable = true;
         }
-        else if (currentScene == 0)
+        else if (currentLandIndex == 0)
         {
             // On the first world the Prev arrow is made fully transparent.
             PrevButton.targetGraphic.GetComponent<Image>().color = new Color(0.67058825f, 0.67058825f, 0.67058825f, 0f);
             PrevButton.interactable = false;
-            PrevButton_Interateable = false;
+            PrevButton_Interactable = false;
         }
         else
         {
             PrevButton.interactable = true;
             PrevButton.targetGraphic.GetComponent<Image>().color = new Color(0.67058825f, 0.67058825f, 0.67058825f);
-            PrevButton_Interateable = false;
+            PrevButton_Interactable = false;
         }
-        LevelName.text = StaticContext.listLand[currentScene].Name;
+        LevelName.text = StaticContext.listLand[currentLandIndex].Name;
     }
 
     public void EnableClick()
