@@ -17,7 +17,7 @@ public class LobbyItemManager : MonoBehaviour
     {
         foreach (ItemData item in itemDatabase.itemList)
         {
-            LobbyItem lobbyItem = Instantiate(lobbyItemPrefab) as LobbyItem;
+            LobbyItem lobbyItem = Instantiate(lobbyItemPrefab);
             lobbyItem.transform.SetParent(itemContainer);
             lobbyItem.transform.localScale = Vector3.one;
             lobbyItem.SetItemInfo(item,null);

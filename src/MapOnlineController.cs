@@ -79,8 +79,8 @@ public class MapOnlineController : Photon.PunBehaviour
                     {
                         roadLineController = FindObjectOfType<RoadLineController>();
                     }
-                    bool isFrezze = listOrc[i].GetComponent<CharacterBehaviorOnline>().isFrezze ;
-                    roadLineController.UpdatePos(i, percent, listOrc[i].m_PlayerSkin, isMePlayer,isFrezze);
+                    bool isFrozen = listOrc[i].GetComponent<CharacterBehaviorOnline>().isFrezze ;
+                    roadLineController.UpdatePos(i, percent, listOrc[i].m_PlayerSkin, isMePlayer,isFrozen);
                 }
                 for (int i = listOrc.Length; i < roadLineController.icons.Length; i++)
                 {

@@ -37,12 +37,12 @@ public class PhotonChatController : Photon.MonoBehaviour {
     void RpcGiftItem(int userID, int itemID, PhotonMessageInfo info) {
         // The sender comes from Photon's message info, not from a parameter.
         int senderID = info.sender.ID;
-        int senderPlayer = GetIndexByID(senderID);
-        int receiverPlayer = GetIndexByID(userID);
+        int senderIndex = GetIndexByID(senderID);
+        int receiverIndex = GetIndexByID(userID);
         LobbyPlayer receiver = GetPlayerByID(userID);
         LobbyPlayer sender = GetPlayerByID(senderID);
         giftManager.SendGift(sender, receiver, itemID);
-        Debug.LogFormat("<color=green>Sent gift from {0} to {1}</color>", senderPlayer, receiverPlayer);
+        Debug.LogFormat("<color=green>Sent gift from {0} to {1}</color>", senderIndex, receiverIndex);
     }
 
     private int GetIndexByID(int id) {

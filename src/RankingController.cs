@@ -146,27 +146,26 @@ public class RankingController : MonoBehaviour
             }
         }
         string[] rankGroup = validGroups.ToArray();
-        int[] indexs = new int[rankGroup.Length];
+        int[] ranks = new int[rankGroup.Length];
         Debug.Log("Rank Data : " + rankData);
         for (int i = 0; i < rankGroup.Length; i++)
         {
             int rank;
             string playerName;
             TryParseRankEntry(rankGroup[i], out playerName, out rank);
-            int bonusCoin = coinBonus[rank];
-            indexs[i] = rank;
+            ranks[i] = rank;
         }
 
-        for (int i = 0; i < indexs.Length - 1; i++)
+        for (int i = 0; i < ranks.Length - 1; i++)
         {
-            for (int j = i + 1; j < indexs.Length; j++)
+            for (int j = i + 1; j < ranks.Length; j++)
             {
 
-                if (indexs[i] > indexs[j])
+                if (ranks[i] > ranks[j])
                 {
-                    int temp = indexs[i];
-                    indexs[i] = indexs[j];
-                    indexs[j] = temp;
+                    int temp = ranks[i];
+                    ranks[i] = ranks[j];
+                    ranks[j] = temp;
 
                     string tempR = rankGroup[i];
                     rankGroup[i] = rankGroup[j];
@@ -190,7 +189,7 @@ public class RankingController : MonoBehaviour
                     bonusCoin = 50;
                 }
             }
-            indexs[i] = rank;
+            ranks[i] = rank;
             panelRanks[i].GetComponent<RankPanel>().SetData(rank, playerName, bonusCoin);
         }
     }

@@ -17,12 +17,12 @@ public class RoadLineController : MonoBehaviour {
 	void Update () {
 		
 	}
-	public void UpdatePos(int index,float percent,string skin,bool isPlayer,bool isFrezze = false){
+	public void UpdatePos(int index,float percent,string skin,bool isPlayer,bool isFrozen = false){
         if (index < 4)
         {
             icons[index].gameObject.SetActive(true);
             icons[index].transform.position = (endPos.position - startPos.position) * percent + startPos.position;
-            icons[index].transform.GetChild(0).gameObject.SetActive(isFrezze);
+            icons[index].transform.GetChild(0).gameObject.SetActive(isFrozen);
             Color c = icons[index].GetComponent<Image>().color;
             c.a = 1;
             if(isPlayer){
