@@ -13,7 +13,7 @@ public class GameSceneController : MonoBehaviour
    
     void Awake()
     {
-        PersistentSingleton<AdmobAds>.Instance.RequestInterstitial();
+        AdmobAds.Instance.RequestInterstitial();
     }
 
     public void BackToLevel()
@@ -23,7 +23,7 @@ public class GameSceneController : MonoBehaviour
 
     public void EndGameWin()
     {
-        Singleton<LevelManager>.Instance.SaveGame();
+        LevelManager.Instance.SaveGame();
     }
 
     public void EndGameLose()

@@ -30,7 +30,7 @@ public class IntroSceneController : MonoBehaviour
             {
                 fader.gameObject.SetActive(true);
                 StartCoroutine(MMFade.FadeImage(fader, 1f, new Color(0f, 0f, 0f, 1f)));
-                Singleton<LevelManager>.Instance.GotoLevel("Level");
+                LevelManager.Instance.GotoLevel("Level");
                 enabled = false;
             }
             else
@@ -49,7 +49,7 @@ public class IntroSceneController : MonoBehaviour
             {
                 fader.gameObject.SetActive(true);
                 StartCoroutine(MMFade.FadeImage(fader, 1f, new Color(0f, 0f, 0f, 1f)));
-                Singleton<LevelManager>.Instance.GotoLevel("Level");
+                LevelManager.Instance.GotoLevel("Level");
                 enabled = false;
             }
             else

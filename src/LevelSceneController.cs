@@ -30,7 +30,7 @@ public class LevelSceneController : BaseMainMenuScene
     // Use this for initialization
     void Start()
     {
-        PersistentSingleton<SoundManager>.Instance.PlayBackgroundMusic(BackgroundAudioClip);
+        SoundManager.Instance.PlayBackgroundMusic(BackgroundAudioClip);
         first = 0;
         second = 0;
         third = 0;
@@ -77,14 +77,14 @@ public class LevelSceneController : BaseMainMenuScene
     {
         fader.gameObject.SetActive(true);
         StartCoroutine(MMFade.FadeImage(fader, 1f, new Color(0f, 0f, 0f, 1f)));
-        Singleton<LevelManager>.Instance.GotoLevel("MainMenu");
+        LevelManager.Instance.GotoLevel("MainMenu");
     }
     public void ShowCommingSoon()
     {
-        if ((!notifyImage.gameObject.activeInHierarchy) && (!Singleton<GUIManager>.Instance.IsShowNotifyMessage()))
+        if ((!notifyImage.gameObject.activeInHierarchy) && (!GUIManager.Instance.IsShowNotifyMessage()))
         {
-            Singleton<GUIManager>.Instance.NotifyMessage("Comming Soon!");
-            PersistentSingleton<SoundManager>.Instance.PlayOneShot(noneSound);
+            GUIManager.Instance.NotifyMessage("Comming Soon!");
+            SoundManager.Instance.PlayOneShot(noneSound);
         }
     }
 
@@ -100,7 +100,7 @@ public class LevelSceneController : BaseMainMenuScene
             if (third == 15)
             {
                 LWDataManager.SetAdmin();
-                Singleton<GUIManager>.Instance.NotifyMessage("You are Admin!");
+                GUIManager.Instance.NotifyMessage("You are Admin!");
                 LWDataManager.AddGolds(100000);
             }
         }
@@ -122,7 +122,7 @@ public class LevelSceneController : BaseMainMenuScene
                 }
                 else
                 {
-                    Singleton<GUIManager>.Instance.NotifyMessage("Please Check network connect");
+                    GUIManager.Instance.NotifyMessage("Please Check network connect");
                 }
             });
         }
@@ -143,7 +143,7 @@ public class LevelSceneController : BaseMainMenuScene
                 }
                 else
                 {
-                    Singleton<GUIManager>.Instance.NotifyMessage("Please Check network connect");
+                    GUIManager.Instance.NotifyMessage("Please Check network connect");
                 }
             });
         }

@@ -56,7 +56,7 @@ public class LobbyItem : MonoBehaviour
                
                 gold = gold - _data.Price;
                 LWDataManager.SetGolds(gold);
-                Singleton<GUIManager>.Instance.RefreshGolds();
+                GUIManager.Instance.RefreshGolds();
                 LobbyUtil.RaiseMessage(new LobbyMessage.UpdateGoldMessage()
                 {
                     Gold = gold
@@ -101,7 +101,7 @@ public class LobbyItem : MonoBehaviour
             //Cancel Item
               gold = gold + _data.Price;
                 LWDataManager.SetGolds(gold);
-                Singleton<GUIManager>.Instance.RefreshGolds();
+                GUIManager.Instance.RefreshGolds();
                 LobbyUtil.RaiseMessage(new LobbyMessage.UpdateGoldMessage()
                 {
                     Gold = gold

@@ -17,7 +17,7 @@ public class MainMenuScene : BaseScene
 
     void Start()
     {
-        PersistentSingleton<SoundManager>.Instance.PlayBackgroundMusic(musicBackground);
+        SoundManager.Instance.PlayBackgroundMusic(musicBackground);
     }
 
     public void OnTapToPlay()
@@ -26,11 +26,11 @@ public class MainMenuScene : BaseScene
         StartCoroutine(MMFade.FadeImage(fader, 1, new Color(0f, 0f, 0f, 1f)));
         if (LWDataManager.IsFirstPlay())
         {
-            Singleton<LevelManager>.Instance.GotoLevel("Intro");
+            LevelManager.Instance.GotoLevel("Intro");
         }
         else
         {
-            Singleton<LevelManager>.Instance.GotoLevel("Level");
+            LevelManager.Instance.GotoLevel("Level");
         }
     }
 

@@ -38,9 +38,9 @@ public class MapOnlineController : Photon.PunBehaviour
         orc.GetComponent<OrcSetup>().ApplyItem(Context.isSpeed, Context.isAxe, Context.isMagnet, Context.isShield);
         if (PhotonNetwork.room != null)
         {
-            PersistentSingleton<GameManager>.Instance.IsStop = true;
+            GameManager.Instance.IsStop = true;
         }
-        PersistentSingleton<GameManager>.Instance.Paused = true;
+        GameManager.Instance.Paused = true;
     }
 
     // Update is called once per frame
@@ -153,9 +153,9 @@ public class MapOnlineController : Photon.PunBehaviour
     {
         isEndGame = true;
         Context.isEngame = true;
-        PersistentSingleton<SoundManager>.Instance.StopBackgroundMusic();
+        SoundManager.Instance.StopBackgroundMusic();
         panelTimeOut.SetActive(true);
-        Singleton<GUIManager>.Instance.isNoPanel= true;
+        GUIManager.Instance.isNoPanel= true;
         StartCoroutine(IEWaitForEndGame());
     }
     public void EndRace()

@@ -100,7 +100,7 @@ public class OrcSetup : Photon.PunBehaviour
             if (photonView.isMine)
             {
                 LWDataManager.SetAxe(6);
-                Singleton<GUIManager>.Instance.RefreshAxes();
+                GUIManager.Instance.RefreshAxes();
             }
         }
         if (isMagnet)

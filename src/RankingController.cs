@@ -71,7 +71,7 @@ public class RankingController : MonoBehaviour
                     rankdataString += "YOU:" + i + "-";
                     //nhận thưởng
                     LWDataManager.AddGolds(coinBonus[i],()=>{
-                        Singleton<GUIManager>.Instance.RefreshGolds();
+                        GUIManager.Instance.RefreshGolds();
                     });
 
 

@@ -274,7 +274,7 @@ public class SandKing : BaseMonster
         public override void OnEnter()
         {
             sandking.animator.SetBool("Fly", true);
-            PersistentSingleton<SoundManager>.Instance.PlayOneShot(sandking.flySound, 1f);
+            SoundManager.Instance.PlayOneShot(sandking.flySound, 1f);
             sandking.transform.localScale = Vector3.one;
             if (sandking.findtarget)
             {
@@ -308,7 +308,7 @@ public class SandKing : BaseMonster
                 {
                     // Aims from the boss's x at a fixed height of 3.27, not from shootPosition,
                     // and ShootSand spawns the shot from that same point.
-                    var direction = PersistentSingleton<GameManager>.Instance.Player.PlayerTransform.position - new Vector3(sandking.transform.position.x,3.27f);
+                    var direction = GameManager.Instance.Player.PlayerTransform.position - new Vector3(sandking.transform.position.x,3.27f);
                    
                     sandking.ShootSand(new Vector3(sandking.transform.position.x,3.27f), direction.normalized, new Vector3(0, 0, -45));
                     cooldownShoot = 1.5f;
@@ -363,8 +363,8 @@ public class SandKing : BaseMonster
             {
                 // In targeting mode it drops directly above the player's current x and marks that
                 // spot at y 2.3.
-                sandking.transform.position = new Vector3(PersistentSingleton<GameManager>.Instance.Player.PlayerTransform.position.x, sandking.transform.position.y, 0);
-                sandking.ShowMaker(new Vector3(PersistentSingleton<GameManager>.Instance.Player.PlayerTransform.position.x, 2.3f, 0));
+                sandking.transform.position = new Vector3(GameManager.Instance.Player.PlayerTransform.position.x, sandking.transform.position.y, 0);
+                sandking.ShowMaker(new Vector3(GameManager.Instance.Player.PlayerTransform.position.x, 2.3f, 0));
             }
             timeShoot = 4;
             // The field initializers are overwritten here. With findtarget the first pair comes
@@ -473,7 +473,7 @@ public class SandKing : BaseMonster
 
             sandking.collider2D.enabled = true;
             sandking.animator.SetTrigger("Appear");
-            PersistentSingleton<SoundManager>.Instance.PlayOneShot(sandking.appearSound, 1f);
+            SoundManager.Instance.PlayOneShot(sandking.appearSound, 1f);
             timeShoot = 3;
             cooldownShoot = 3f;
             sandking.ShowMaker(new Vector3(sandking.transform.position.x, 2.3f, 0));
@@ -500,9 +500,9 @@ public class SandKing : BaseMonster
             }
             if (timeShoot > 0 && cooldownShoot <= 0f)
             {
-                PersistentSingleton<SoundManager>.Instance.PlayOneShot(sandking.attackSound, 1f);
+                SoundManager.Instance.PlayOneShot(sandking.attackSound, 1f);
                 sandking.animator.SetTrigger("Attack");
-                 var direction = PersistentSingleton<GameManager>.Instance.Player.PlayerTransform.position-new Vector3(sandking.transform.position.x, 3.27f);
+                 var direction = GameManager.Instance.Player.PlayerTransform.position-new Vector3(sandking.transform.position.x, 3.27f);
                    
                  sandking.ShootSand(new Vector3(sandking.transform.position.x, 3.27f), direction.normalized, new Vector3(0, 0, -45));
                 cooldownShoot = 3f;

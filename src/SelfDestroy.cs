@@ -77,7 +77,7 @@ public class SelfDestroy : AISimpleWalk
                 if (!fuseLit)
                 {
                     // Uses the full 3D distance between positions, 2.5 units by default.
-                    if ((PersistentSingleton<GameManager>.Instance.Player.transform.position - transform.position).magnitude < rangDestroy)
+                    if ((GameManager.Instance.Player.transform.position - transform.position).magnitude < rangDestroy)
                     {
                         _controller.SetSpeed(Vector2.zero);
                         // isWait keeps the walker frozen for the rest of the fuse.
@@ -101,7 +101,7 @@ public class SelfDestroy : AISimpleWalk
                         // lasts until the object is deactivated 0.5 seconds later.
                         AttackRange.enabled = true;
                         StartCoroutine(Wait());
-                        PersistentSingleton<SoundManager>.Instance.PlayOneShot(explosionSound, 1f);
+                        SoundManager.Instance.PlayOneShot(explosionSound, 1f);
                     }
                 }
             }

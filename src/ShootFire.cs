@@ -13,7 +13,7 @@ public class ShootFire : MonoBehaviour, ISpecialSkill
     }
     public void DoSkill()
     {
-		Vector3 direction = PersistentSingleton<GameManager>.Instance.Player.transform.position - transform.position;
+		Vector3 direction = GameManager.Instance.Player.transform.position - transform.position;
 		// Fires only when the player is within FireDistance, measured as 3D distance.
 		if (direction.magnitude < FireDistance )
         {

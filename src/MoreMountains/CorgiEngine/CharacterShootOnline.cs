@@ -325,7 +325,7 @@ namespace MoreMountains.CorgiEngine
         {
             // The attack clip plays, and the caller has already spent an axe, before the fire
             // location check can return without spawning anything.
-            PersistentSingleton<SoundManager>.Instance.PlayOneShot(attack, 1f);
+            SoundManager.Instance.PlayOneShot(attack, 1f);
             float horizontalMove = _horizontalMove;
             float verticalMove = _verticalMove;
 
@@ -474,7 +474,7 @@ namespace MoreMountains.CorgiEngine
         {
             if (_weapon.GunShootFx != null)
             {
-                PersistentSingleton<SoundManager>.Instance.PlaySound(_weapon.GunShootFx, transform.position);
+                SoundManager.Instance.PlaySound(_weapon.GunShootFx, transform.position);
             }
         }
     }
