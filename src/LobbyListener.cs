@@ -4,15 +4,15 @@ using Prototype.NetworkLobby;
 
 public class LobbyListener : PersistentSingleton<LobbyListener>
 {
-    private static bool firstTime = false;
+    private static bool registered = false;
     protected override void Awake()
     {
         base.Awake();
-        if (firstTime == false)
+        if (registered == false)
         {
             LobbyUtil.Reset();
             LobbyUtil.Register();
-            firstTime = true;
+            registered = true;
         }
     }
     void Update()

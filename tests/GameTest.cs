@@ -19,7 +19,7 @@ public abstract class GameTest : IDisposable
         Context.textureLastscene = null;
         Context.StaticContext.landSelected = Context.StaticContext.levelSelected = 0;
         LobbyUtil.Reset();
-        typeof(LobbyListener).GetField("firstTime", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+        typeof(LobbyListener).GetField("registered", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         MultiPlayerGameManager.m_Orcs.Clear();
         Scenes.Register();
     }
